@@ -1,0 +1,339 @@
+using BlueDataPushClient.BlueWebService;
+using BlueDataPushClient.Common.Dto;
+using BlueDataPushClient.Common.Logic;
+using BlueDataPushClient.Common.Model;
+using BlueDataPushClient.Core;
+using BlueDataPushClient.Encryption;
+using BlueDataPushClient.Model;
+using BlueDataPushClient.Services;
+using BlueDataPushClient.TransactionHistory;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Odbc;
+using System.Data.OleDb;
+using System.IO;
+using System.Linq;
+using System.ServiceModel;
+using System.Text;
+
+namespace BlueDataPushClient.Extractors
+{
+    public class ODBCExtractor : BaseExtractor
+    {
+        private static string AddUidAndPasswordToDSN(string dsn, string uid, string password)
+        {
+            OdbcConnectionStringBuilder odbcConnectionStringBuilder = new OdbcConnectionStringBuilder(dsn);
+            if (uid != null && uid != string.Empty)
+            {
+                odbcConnectionStringBuilder.Add("UID", uid);
+            }
+
+            if (password != null && password != string.Empty)
+            {
+                odbcConnectionStringBuilder.Add("PWD", password);
+            }
+
+            return odbcConnectionStringBuilder.ToString();
+        }
+
+        private Dictionary<string, string> retrieveColumnNames(OdbcDataReader reader)
+        {
+            Dictionary<string, string> dictionary = new Dictionary<string, string>();
+            for (int i = 0; i < reader.FieldCount; i++)
+            {
+                string text = reader.GetName(i);
+                string text2 = text.Replace(" ", "_").Replace("\"", string.Empty);
+                text2 = text2.Replace("@", "_").Replace("'", "_").Replace("-", "_");
+                if (BaseExtractor.AppFields.Contains(text2.ToLower()))
+                {
+                    text2 += "_1";
+                }
+
+                dictionary.Add(text2, "\"" + text.TrimStart('"').TrimEnd('"') + "\"");
+            }
+
+            return dictionary;
+        }
+
+        public override Dictionary<string, string> retrieveColumnNames(DataSourceBlock dsb)
+        {
+            Dictionary<string, string> dictionary = new Dictionary<string, string>();
+            try
+            {
+                string oDBCDSN = dsb.DataBlockSettings.ODBCDSN;
+                string oDBCQuery = dsb.DataBlockSettings.ODBCQuery;
+                string oDBCUsername = dsb.DataBlockSettings.ODBCUsername;
+                string oDBCPassword = dsb.DataBlockSettings.ODBCPassword;
+                using (OdbcConnection odbcConnection = new OdbcConnection(AddUidAndPasswordToDSN(oDBCDSN, oDBCUsername, oDBCPassword)))
+                {
+                    odbcConnection.Open();
+                    using (OdbcCommand odbcCommand = new OdbcCommand(oDBCQuery, odbcConnection))
+                    {
+                        odbcCommand.CommandTimeout = BaseExtractor.COMMAND_TIMEOUT;
+                        using (OdbcDataReader reader = odbcCommand.ExecuteReader())
+                        {
+                            dictionary = retrieveColumnNames(reader);
+                            reader.Close();
+                        }
+                    }
+
+                    odbcConnection.Close();
+                }
+            }
+            catch (Exception ex)
+            {
+                ApplicationManager.LogApplicationEvent(ex);
+            }
+
+            return dictionary;
+        }
+
+        private bool IsConnectionValid(string dsn, string query)
+        {
+            bool result = false;
+            try
+            {
+                using (OdbcConnection odbcConnection = new OdbcConnection(dsn))
+                {
+                    odbcConnection.Open();
+                    odbcConnection.Close();
+                    result = true;
+                }
+            }
+            catch (Exception ex)
+            {
+                ApplicationManager.LogApplicationEvent(ex);
+            }
+
+            return result;
+        }
+
+        public bool IsConnectionValid(DataSourceBlock dsb)
+        {
+            return IsConnectionValid(dsb.DataBlockSettings);
+        }
+
+        public bool IsConnectionValid(DataBlockSettings settings)
+        {
+            string oDBCDSN = settings.ODBCDSN;
+            string oDBCQuery = settings.ODBCQuery;
+            string oDBCUsername = settings.ODBCUsername;
+            string oDBCPassword = settings.ODBCPassword;
+            oDBCDSN = AddUidAndPasswordToDSN(oDBCDSN, oDBCUsername, oDBCPassword);
+            return IsConnectionValid(oDBCDSN, oDBCQuery);
+        }
+
+        public override PushDataResponse SendDataToBlueWebService(DataBlockSettings dsbSettings, MultiDataBlockSchema mdbSchema, BlueWebServiceClient serviceClient, int maxSmallDataNb, string datasourceId, string apiKey, long transactionId, bool abortIfEmpty, bool doesNetTcpWork, bool importRegistered, bool isLastDataBlock, int progressStart, int progressEnd)
+        {
+            StringBuilder stringBuilder = new StringBuilder();
+            bool result = false;
+            bool result2 = false;
+            int num = maxSmallDataNb * 10;
+            string text = apiKey.Clone().ToString();
+            try
+            {
+                if (importRegistered)
+                {
+                    if (dsbSettings == null)
+                    {
+                        return new PushDataResponse
+                        {
+                            Result = false,
+                            HasWarningMessage = false,
+                            LogMessage = "ODBC Extractor: data block setting is null"
+                        };
+                    }
+
+                    string oDBCDSN = dsbSettings.ODBCDSN;
+                    string oDBCQuery = dsbSettings.ODBCQuery;
+                    string oDBCUsername = dsbSettings.ODBCUsername;
+                    string oDBCPassword = dsbSettings.ODBCPassword;
+                    using (OdbcConnection odbcConnection = new OdbcConnection(AddUidAndPasswordToDSN(oDBCDSN, oDBCUsername, oDBCPassword)))
+                    {
+                        odbcConnection.Open();
+                        using (OdbcCommand odbcCommand = new OdbcCommand(oDBCQuery, odbcConnection))
+                        {
+                            odbcCommand.CommandTimeout = BaseExtractor.COMMAND_TIMEOUT;
+                            using (OdbcDataReader odbcDataReader = odbcCommand.ExecuteReader())
+                            {
+                                DataTable dataTable = new DataTable();
+                                Dictionary<string, int> dictionary = new Dictionary<string, int>();
+                                new Dictionary<string, string>();
+                                Dictionary<string, string> dictionary2 = retrieveColumnNames(odbcDataReader);
+                                int num2 = 0;
+                                foreach (string key in dictionary2.Keys)
+                                {
+                                    if (!dataTable.Columns.Contains(key))
+                                    {
+                                        dictionary.Add(key, num2);
+                                        dataTable.Columns.Add(key);
+                                    }
+
+                                    num2++;
+                                }
+
+                                int num3 = 0;
+                                DataTransactionLogic.AddOrUpdateDataTransaction(transactionId, datasourceId, progressStart, string.Empty, false);
+                                if (odbcDataReader.HasRows)
+                                {
+                                    while (odbcDataReader.Read())
+                                    {
+                                        DataRow dataRow = dataTable.NewRow();
+                                        foreach (KeyValuePair<string, int> item in dictionary)
+                                        {
+                                            dataRow[item.Key] = odbcDataReader[item.Value];
+                                        }
+
+                                        dataTable.Rows.Add(dataRow);
+                                        if (dataTable.Rows.Count == maxSmallDataNb)
+                                        {
+                                            DataTransaction currentDataTransaction = DataTransactionLogic.GetCurrentDataTransaction(datasourceId);
+                                            if ((currentDataTransaction != null) && currentDataTransaction.GetProgressStatus == TransactionStatus.CANCELLED)
+                                            {
+                                                break;
+                                            }
+
+                                            string[] userAttributeList;
+                                            string empty = string.Empty;
+                                            DataTransactionLogic.AddOrUpdateDataTransaction(transactionId, datasourceId, progressStart + ((progressEnd - progressStart) * num3 / num), string.Empty, false);
+                                            apiKey = text;
+                                            bool flag = false;
+                                            bool flag2 = false;
+                                            if (doesNetTcpWork)
+                                            {
+                                                MemoryStream dataTableStream = MapNetTCPDataFromClientToBlue(mdbSchema, dataTable, out userAttributeList);
+                                                serviceClient.PushStreamDataV2(apiKey, userAttributeList, dsbSettings.DataBlockName, transactionId, dataTableStream, out flag, out empty, out flag2);
+                                            }
+                                            else
+                                            {
+                                                IDataRow[] objectForWS = MapDataFromClientToBlue(mdbSchema, dataTable, out userAttributeList);
+                                                serviceClient.PushObjectDataV2(apiKey, userAttributeList, dsbSettings.DataBlockName, transactionId, objectForWS, out flag, out empty, out flag2);
+                                            }
+
+                                            dataTable.Rows.Clear();
+                                            num3 += maxSmallDataNb;
+                                            if (num < num3)
+                                            {
+                                                num = num3;
+                                            }
+
+                                            result2 = flag2;
+                                            if (!flag2 || flag)
+                                            {
+                                                stringBuilder.AppendLine(empty);
+                                                if (!flag2)
+                                                {
+                                                    break;
+                                                }
+                                            }
+                                        }
+                                    }
+
+                                    if (dataTable.Rows.Count != 0)
+                                    {
+                                        DataTransaction currentDataTransaction2 = DataTransactionLogic.GetCurrentDataTransaction(datasourceId);
+                                        if ((currentDataTransaction2 == null) || currentDataTransaction2.GetProgressStatus != TransactionStatus.CANCELLED)
+                                        {
+                                            apiKey = text;
+                                            string[] userAttributeList;
+                                            string text2;
+                                            bool flag3;
+                                            bool flag4;
+                                            if (doesNetTcpWork)
+                                            {
+                                                MemoryStream dataTableStream2 = MapNetTCPDataFromClientToBlue(mdbSchema, dataTable, out userAttributeList);
+                                                serviceClient.PushStreamDataV2(apiKey, userAttributeList, dsbSettings.DataBlockName, transactionId, dataTableStream2, out flag3, out text2, out flag4);
+                                            }
+                                            else
+                                            {
+                                                IDataRow[] objectForWS2 = this.MapDataFromClientToBlue(mdbSchema, dataTable, out userAttributeList);
+                                                serviceClient.PushObjectDataV2(apiKey, userAttributeList, dsbSettings.DataBlockName, transactionId, objectForWS2, out flag3, out text2, out flag4);
+                                            }
+
+                                            if (!result)
+                                            {
+                                                result = flag3;
+                                            }
+
+                                            result2 = flag4;
+                                            if (!flag4 || flag3)
+                                            {
+                                                stringBuilder.AppendLine(text2);
+                                            }
+                                        }
+
+                                        dataTable.Rows.Clear();
+                                    }
+                                }
+                                else
+                                {
+                                    DataTransaction currentDataTransaction3 = DataTransactionLogic.GetCurrentDataTransaction(datasourceId);
+                                    if ((currentDataTransaction3 == null) || currentDataTransaction3.GetProgressStatus != TransactionStatus.CANCELLED)
+                                    {
+                                        string[] userAttributeList;
+                                        string text3;
+                                        bool flag5;
+                                        bool flag6;
+                                        if (doesNetTcpWork)
+                                        {
+                                            MemoryStream dataTableStream3 = MapNetTCPDataFromClientToBlue(mdbSchema, dataTable, out userAttributeList);
+                                            serviceClient.PushStreamDataV2(apiKey, userAttributeList, dsbSettings.DataBlockName, transactionId, dataTableStream3, out flag5, out text3, out flag6);
+                                        }
+                                        else
+                                        {
+                                            IDataRow[] objectForWS3 = this.MapDataFromClientToBlue(mdbSchema, dataTable, out userAttributeList);
+                                            serviceClient.PushObjectDataV2(apiKey, userAttributeList, dsbSettings.DataBlockName, transactionId, objectForWS3, out flag5, out text3, out flag6);
+                                        }
+
+                                        if (!result)
+                                        {
+                                            result = flag5;
+                                        }
+
+                                        result2 = flag6;
+                                        if (!flag6 || flag5)
+                                        {
+                                            stringBuilder.AppendLine(text3);
+                                        }
+                                    }
+                                }
+
+                                odbcDataReader.Close();
+                            }
+                        }
+
+                        odbcConnection.Close();
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ApplicationManager.LogWindowServiceEvent(ex);
+                if (dsbSettings.IsRequired)
+                {
+                    return new PushDataResponse
+                    {
+                        Result = false,
+                        HasWarningMessage = false,
+                        LogMessage = "Failed. " + ex.Message
+                    };
+                }
+
+                return new PushDataResponse
+                {
+                    Result = true,
+                    HasWarningMessage = false,
+                    LogMessage = "Failed. " + ex.Message
+                };
+            }
+
+            return new PushDataResponse
+            {
+                Result = result2,
+                HasWarningMessage = result,
+                LogMessage = stringBuilder.ToString()
+            };
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace BlueDataPushClient.Common
+{
+    public class Class1
+    {
+    }
+}

@@ -1,0 +1,12 @@
+namespace BlueDataPushClient.Common.Enums
+{
+    public enum DatasourceType
+    {
+        User,
+        Object,
+        Relation,
+        FilterObject,
+        AdvancedRelation,
+        Hierarchy
+    }
+}
