@@ -376,7 +376,7 @@ namespace BlueDataPushClient.Extractors
                                 {
                                     string[] bcolNames;
                                     var currTransaction = DataTransactionLogic.GetCurrentDataTransaction(datasourceId);
-                                    if (currTransaction == null || currTransaction.GetProgressStatus != DataTransactionProgressStatus.Cancelling)
+                                    if (currTransaction == null || currTransaction.GetProgressStatus != Common.Enums.TransactionProgressStatus.Canceled)
                                     {
                                         bool isError;
                                         string serviceMessage;
@@ -417,7 +417,7 @@ namespace BlueDataPushClient.Extractors
                                         {
                                             string[] bcolNames;
                                             var currTransaction = DataTransactionLogic.GetCurrentDataTransaction(datasourceId);
-                                            if (currTransaction != null && currTransaction.GetProgressStatus == DataTransactionProgressStatus.Cancelling)
+                                            if (currTransaction != null && currTransaction.GetProgressStatus == Common.Enums.TransactionProgressStatus.Canceled)
                                                 break;
                                             DataTransactionLogic.AddOrUpdateDataTransaction(transactionId, datasourceId, (progressStart + ((progressEnd - progressStart) * (remainingdata)) / dataCount), string.Empty);
                                             apiKey = tmpPath;
@@ -456,7 +456,7 @@ namespace BlueDataPushClient.Extractors
                                 {
                                     string[] bcolNames;
                                     var currTransaction = DataTransactionLogic.GetCurrentDataTransaction(datasourceId);
-                                    if (currTransaction == null || currTransaction.GetProgressStatus != DataTransactionProgressStatus.Cancelling)
+                                    if (currTransaction == null || currTransaction.GetProgressStatus != Common.Enums.TransactionProgressStatus.Canceled)
                                     {
                                         apiKey = tmpPath;
                                         bool isError;

@@ -27,7 +27,7 @@ namespace BlueDataPushClient.Extractors
             Dictionary<string, string> retColumns = new Dictionary<string, string>();
             try
             {
-                using (new SoddingNetworkAuth(dsb.DataBlockSettings.CsvNetCredUsername, dsb.DataBlockSettings.ExcelNetCredPassword, dsb.DataBlockSettings.ExcelNetCredDomain))
+                using (new SoddingNetworkAuth(dsb.DataBlockSettings.ExcelNetCredUsername, dsb.DataBlockSettings.ExcelNetCredPassword, dsb.DataBlockSettings.ExcelNetCredDomain))
                 {
                     String path = dsb.DataBlockSettings.ExcelFilePath;
                     DataSet ds = new DataSet();
@@ -323,7 +323,7 @@ namespace BlueDataPushClient.Extractors
                                         if (dataTableRows.Rows.Count == maxSmallDataNb)
                                         {
                                             var transaction = DataTransactionLogic.GetCurrentDataTransaction(datasourceId);
-                                            if (transaction?.GetProgressStatus == ProgressStatus.ABORTING)
+                                            if (transaction?.GetProgressStatus == Common.Enums.TransactionProgressStatus.Canceled)
                                             {
                                                 break;
                                             }
@@ -359,7 +359,7 @@ namespace BlueDataPushClient.Extractors
                                     if (dataTableRows.Rows.Count != 0)
                                     {
                                         var transaction = DataTransactionLogic.GetCurrentDataTransaction(datasourceId);
-                                        if (transaction?.GetProgressStatus != ProgressStatus.ABORTING)
+                                        if (transaction?.GetProgressStatus != Common.Enums.TransactionProgressStatus.Canceled)
                                         {
                                             apiKey = initialApiKey;
                                             string[] colTypes;
@@ -391,7 +391,7 @@ namespace BlueDataPushClient.Extractors
                                 else
                                 {
                                     var transaction = DataTransactionLogic.GetCurrentDataTransaction(datasourceId);
-                                    if (transaction?.GetProgressStatus != ProgressStatus.ABORTING)
+                                    if (transaction?.GetProgressStatus != Common.Enums.TransactionProgressStatus.Canceled)
                                     {
                                         string[] colTypes;
                                         string resultString;

@@ -1,12 +1,8 @@
 using BlueDataPushClient.BlueWebService;
-using BlueDataPushClient.Common.Dto;
 using BlueDataPushClient.Common.Logic;
 using BlueDataPushClient.Common.Model;
 using BlueDataPushClient.Core;
-using BlueDataPushClient.Encryption;
 using BlueDataPushClient.Model;
-using BlueDataPushClient.Services;
-using BlueDataPushClient.TransactionHistory;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -189,7 +185,7 @@ namespace BlueDataPushClient.Extractors
                                         if (dataTable.Rows.Count == maxSmallDataNb)
                                         {
                                             DataTransaction currentDataTransaction = DataTransactionLogic.GetCurrentDataTransaction(datasourceId);
-                                            if ((currentDataTransaction != null) && currentDataTransaction.GetProgressStatus == TransactionStatus.CANCELLED)
+                                            if ((currentDataTransaction != null) && currentDataTransaction.GetProgressStatus == Common.Enums.TransactionProgressStatus.Canceled)
                                             {
                                                 break;
                                             }
@@ -233,7 +229,7 @@ namespace BlueDataPushClient.Extractors
                                     if (dataTable.Rows.Count != 0)
                                     {
                                         DataTransaction currentDataTransaction2 = DataTransactionLogic.GetCurrentDataTransaction(datasourceId);
-                                        if ((currentDataTransaction2 == null) || currentDataTransaction2.GetProgressStatus != TransactionStatus.CANCELLED)
+                                        if ((currentDataTransaction2 == null) || currentDataTransaction2.GetProgressStatus != Common.Enums.TransactionProgressStatus.Canceled)
                                         {
                                             apiKey = text;
                                             string[] userAttributeList;
@@ -269,7 +265,7 @@ namespace BlueDataPushClient.Extractors
                                 else
                                 {
                                     DataTransaction currentDataTransaction3 = DataTransactionLogic.GetCurrentDataTransaction(datasourceId);
-                                    if ((currentDataTransaction3 == null) || currentDataTransaction3.GetProgressStatus != TransactionStatus.CANCELLED)
+                                    if ((currentDataTransaction3 == null) || currentDataTransaction3.GetProgressStatus != Common.Enums.TransactionProgressStatus.Canceled)
                                     {
                                         string[] userAttributeList;
                                         string text3;
@@ -334,6 +330,120 @@ namespace BlueDataPushClient.Extractors
                 HasWarningMessage = result,
                 LogMessage = stringBuilder.ToString()
             };
+        }
+
+        /// <summary>
+        /// Runs the query on the data block's DSN into a table whose columns are named as retrieveColumnNames names them
+        /// </summary>
+        private DataTable ReadDataTable(DataBlockSettings settings, string query)
+        {
+            DataTable dataTable = new DataTable();
+            using (OdbcConnection odbcConnection = new OdbcConnection(AddUidAndPasswordToDSN(settings.ODBCDSN, settings.ODBCUsername, settings.ODBCPassword)))
+            {
+                odbcConnection.Open();
+                using (OdbcCommand odbcCommand = new OdbcCommand(query, odbcConnection))
+                {
+                    odbcCommand.CommandTimeout = BaseExtractor.COMMAND_TIMEOUT;
+                    using (OdbcDataReader reader = odbcCommand.ExecuteReader())
+                    {
+                        foreach (string column in retrieveColumnNames(reader).Keys)
+                        {
+                            dataTable.Columns.Add(column);
+                        }
+
+                        while (reader.Read())
+                        {
+                            DataRow dataRow = dataTable.NewRow();
+                            for (int i = 0; i < dataTable.Columns.Count; i++)
+                            {
+                                dataRow[i] = reader[i];
+                            }
+                            dataTable.Rows.Add(dataRow);
+                        }
+                    }
+                }
+            }
+
+            return dataTable;
+        }
+
+        public override List<List<string>> retrieveData(DataSourceBlock dsb)
+        {
+            List<List<string>> data = new List<List<string>>();
+            try
+            {
+                foreach (DataRow dataRow in ReadDataTable(dsb.DataBlockSettings, dsb.DataBlockSettings.ODBCQuery).Rows)
+                {
+                    data.Add(dataRow.ItemArray.Select(x => x.ToString()).ToList());
+                }
+            }
+            catch (Exception ex)
+            {
+                ApplicationManager.LogWindowServiceEvent("Failed to retrieve data.", ex.ToString());
+            }
+
+            return data;
+        }
+
+        public override List<List<string>> retrieveData(DataSourceBlock dsb, int startIndex, int endIndex)
+        {
+            throw new NotSupportedException();
+        }
+
+        public override DataSet retrieveDataToDataSet(DataSourceBlock dsb)
+        {
+            try
+            {
+                DataSet dataSet = new DataSet();
+                dataSet.Tables.Add(ReadDataTable(dsb.DataBlockSettings, dsb.DataBlockSettings.ODBCQuery));
+                return dataSet;
+            }
+            catch (Exception ex)
+            {
+                ApplicationManager.LogApplicationEvent(ex);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Rows startIndex to endIndex (from 0, both included) of the query's result
+        /// </summary>
+        public override DataSet retrieveDataToDataSet(DataSourceBlock dsb, int startIndex, int endIndex)
+        {
+            DataSet allData = retrieveDataToDataSet(dsb);
+            if (allData == null)
+            {
+                return null;
+            }
+
+            DataTable dataTable = allData.Tables[0].Clone();
+            for (int i = startIndex; i <= endIndex && i < allData.Tables[0].Rows.Count; i++)
+            {
+                dataTable.ImportRow(allData.Tables[0].Rows[i]);
+            }
+
+            DataSet dataSet = new DataSet();
+            dataSet.Tables.Add(dataTable);
+            return dataSet;
+        }
+
+        public override int GetDataCount(DataSourceBlock dsb)
+        {
+            DataSet data = retrieveDataToDataSet(dsb);
+            return data == null ? 0 : data.Tables[0].Rows.Count;
+        }
+
+        public override IEnumerable<DataRow> RetrieveData(DataSource dataSource)
+        {
+            foreach (DataRow dataRow in ReadDataTable(dataSource.DataBlock.DataBlockSettings, GetQuery(dataSource)).Rows)
+            {
+                yield return dataRow;
+            }
+        }
+
+        public override DataTable GetDataTableSchema(DataSource dataSource)
+        {
+            throw new NotSupportedException();
         }
     }
 }

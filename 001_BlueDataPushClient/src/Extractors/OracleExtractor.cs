@@ -541,7 +541,7 @@ namespace BlueDataPushClient.Extractors
                                                 // Test if transaction is set to cancelled
                                                 var transaction = DataTransactionLogic.GetCurrentDataTransaction(datasourceId);
 
-                                                if (transaction != null && transaction.GetProgressStatus == DataTransactionLogic.DataTransactionStatus.Cancelled)
+                                                if (transaction != null && transaction.GetProgressStatus == Common.Enums.TransactionProgressStatus.Canceled)
                                                 {
                                                     break;
                                                 }
@@ -604,7 +604,7 @@ namespace BlueDataPushClient.Extractors
                                             // Test if transaction is set to cancelled
                                             var transaction = DataTransactionLogic.GetCurrentDataTransaction(datasourceId);
 
-                                            if (transaction == null || transaction.GetProgressStatus != DataTransactionLogic.DataTransactionStatus.Cancelled)
+                                            if (transaction == null || transaction.GetProgressStatus != Common.Enums.TransactionProgressStatus.Canceled)
                                             {
                                                 apiKey = originalApiKey;
 
@@ -649,7 +649,7 @@ namespace BlueDataPushClient.Extractors
                                         // Test if transaction is set to cancelled
                                         var transaction = DataTransactionLogic.GetCurrentDataTransaction(datasourceId);
 
-                                        if (transaction == null || transaction.GetProgressStatus != DataTransactionLogic.DataTransactionStatus.Cancelled)
+                                        if (transaction == null || transaction.GetProgressStatus != Common.Enums.TransactionProgressStatus.Canceled)
                                         {
                                             string[] columns;
                                             string serviceMessageResult;
@@ -725,6 +725,38 @@ namespace BlueDataPushClient.Extractors
                 HasWarningMessage = isMessageWarning,
                 LogMessage = logMessage.ToString()
             };
+        }
+
+        public override List<List<string>> retrieveData(DataSourceBlock dsb)
+        {
+            List<List<string>> data = new List<List<string>>();
+            try
+            {
+                DataSet dataSet = retrieveDataToDataSet(dsb);
+                if (dataSet != null && dataSet.Tables.Count > 0)
+                {
+                    foreach (DataRow row in dataSet.Tables[0].Rows)
+                    {
+                        data.Add(row.ItemArray.Select(x => x.ToString()).ToList());
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ApplicationManager.LogWindowServiceEvent("Failed to retrieve data.", ex.ToString());
+            }
+
+            return data;
+        }
+
+        public override List<List<string>> retrieveData(DataSourceBlock dsb, int startIndex, int endIndex)
+        {
+            throw new NotSupportedException();
+        }
+
+        public override DataTable GetDataTableSchema(DataSource dataSource)
+        {
+            throw new NotSupportedException();
         }
     }
 }

@@ -208,7 +208,7 @@ namespace BlueDataPushClient.ViewModel
                         case 7:
                         case 9:
                             {
-                                item.DataSourceType = DatasourceType.USER;
+                                item.DataSourceType = DatasourceType.User;
                                 item.DataSourceTypeIcon = "pack://application:,,,/Resources/Icons/userds.png";
                                 break;
                             }
@@ -216,13 +216,13 @@ namespace BlueDataPushClient.ViewModel
                         case 5:
                         case 8:
                             {
-                                item.DataSourceType = DatasourceType.OBJECT;
+                                item.DataSourceType = DatasourceType.Object;
                                 item.DataSourceTypeIcon = "pack://application:,,,/Resources/Icons/objectds.png";
                                 break;
                             }
                         default:
                             {
-                                item.DataSourceType = DatasourceType.RELATION;
+                                item.DataSourceType = DatasourceType.Relation;
                                 item.DataSourceTypeIcon = "pack://application:,,,/Resources/Icons/relationds.jpg";
                                 break;
                             }

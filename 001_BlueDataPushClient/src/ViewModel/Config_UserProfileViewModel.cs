@@ -10,12 +10,8 @@ using BlueDataPushClient.Core;
 using BlueDataPushClient.Model;
 using BlueDataPushClient.Utilities;
 using BlueDataPushClient.Model.Config;
-using BlueDataPushClient.Model.Manager;
 using BlueDataPushClient.Model.MultiConverter;
-using Blue.Cloud.ConnectVault.Util;
-using Blue.Cloud.ConnectVault.DataAccessLayer.Enums;
-using Blue.Cloud.ConnectVault.DataAccessLayer.Model;
-using BlueDataPushClient.BlueWebServices;
+using BlueDataPushClient.BlueWebService;
 
 namespace BlueDataPushClient.ViewModel
 {

@@ -249,7 +249,7 @@ namespace BlueDataPushClient.ViewModel
                         break;
 
                     case 1: // Data Block
-                        om.SelectedMenu = "datablock";
+                        om.SelectedMenu = "import_export";
                         break;
 
                     case 2: // Import History

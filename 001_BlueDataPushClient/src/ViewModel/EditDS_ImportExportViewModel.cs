@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.ComponentModel;
 using BlueDataPushClient.Model;
 using System.Web;
-using System.ServiceModel.Web;
 using System.Xml.XPath;
 using System.Linq;
 using System.Timers;
@@ -16,18 +15,12 @@ using System.Management;
 using System.Windows.Threading;
 using System.ServiceProcess;
 using Xceed.Wpf.Toolkit;
-using Xceed.Wpf.Toolkit.Core;
-using Xceed.Wpf.Toolkit.Primitives;
 using BlueDataPushClient.Utilities;
 using BlueDataPushClient.Command;
 using BlueDataPushClient.Common;
 using BlueDataPushClient.Common.Enums;
 using BlueDataPushClient.Model.Config;
 using BlueDataPushClient.Model.MultiConverter;
-using BlueDataPushClient.Model.WDSPublish;
-using BlueDataPushClient.ViewModel.Errors;
-using Xceed.Wpf.Toolkit.PropertyGrid.Commands;
-using BlueDataPushClient.Common.Resources;
 using ICSharpCode.SharpZipLib.Zip;
 
 namespace BlueDataPushClient.ViewModel
@@ -110,7 +103,7 @@ namespace BlueDataPushClient.ViewModel
             ReplaceExistingBlueRoles = false;
             ReplaceExistingDSAccessKey = false;
             ReplaceExistingLangPreferences = false;
-            if (currentDS.DataSourceType != DatasourceType.comma_separated)
+            if (currentDS.DataSourceType != DatasourceType.CsvFile)
             {
                 IsEnabledReplaceExistingBlueRoles = false;
                 IsEnabledReplaceExistingDSAccessKey = false;

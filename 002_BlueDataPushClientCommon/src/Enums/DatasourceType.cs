@@ -7,6 +7,10 @@ namespace BlueDataPushClient.Common.Enums
         Relation,
         FilterObject,
         AdvancedRelation,
-        Hierarchy
+        Hierarchy,
+        Unknown,
+        CsvFile,
+        AccessDirectory,
+        AccessTable
     }
 }

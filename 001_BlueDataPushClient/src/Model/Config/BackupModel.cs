@@ -1,0 +1,9 @@
+namespace BlueDataPushClient.Model.Config
+{
+    /// <summary>
+    /// One entry of the backup configuration
+    /// </summary>
+    public class BackupModel
+    {
+    }
+}
