@@ -33,7 +33,7 @@ namespace BlueDataPushClient.Tests
     /// The local progress database (DataSyncDB.sdf beside the program) as the extractors use it
     /// </summary>
     [Collection("Settings")]
-    public class DataTransactionTests : IClassFixture<ProgressDatabaseFixture>
+    public class DataTransactionTests
     {
 
         [Fact]

@@ -12,7 +12,7 @@ namespace BlueDataPushClient.Tests
     /// Tests that read and write the settings files beside the program run one at a time, each from no settings at all
     /// </summary>
     [CollectionDefinition("Settings", DisableParallelization = true)]
-    public class SettingsCollection
+    public class SettingsCollection : ICollectionFixture<ProgressDatabaseFixture>
     {
     }
 
