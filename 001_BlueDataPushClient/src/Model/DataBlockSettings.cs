@@ -27,6 +27,7 @@ namespace BlueDataPushClient.Model
         public bool IsActive { get; set; }
         public string IsRemovedFromBlue { get; set; }
         public ValidationStatus ValidationStatus { get; set; }
+        public DataSourceConnectionType ConnectionType { get; set; }
 
         public string CsvFilePath { get; set; }
         public string CsvNetCredUsername { get; set; }

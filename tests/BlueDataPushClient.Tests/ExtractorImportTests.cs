@@ -1,0 +1,151 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using BlueDataPushClient.Common.Enums;
+using BlueDataPushClient.Common.Logic;
+using BlueDataPushClient.Core;
+using BlueDataPushClient.Extractors;
+using BlueDataPushClient.Model;
+using BlueDataPushClient.Model.Config;
+using BlueDataPushClient.Utilities;
+using Microsoft.Data.Sqlite;
+using Xunit;
+
+namespace BlueDataPushClient.Tests
+{
+    /// <summary>
+    /// Each extractor pushes a data block of the stand-in's "Users" data source (ds1, block Main: userid, name)
+    /// through the ImportDataSource example; Blue's export shows what it received
+    /// </summary>
+    public class ExtractorImportTests : SettingsTestBase, IClassFixture<BlueStandInFixture>
+    {
+        private readonly string _work = Directory.CreateTempSubdirectory().FullName;
+
+        public ExtractorImportTests(BlueStandInFixture blue)
+        {
+            BlueDataPushConfigurationManager.Serialize(new BlueDataPushService { BlueWebServiceURL = blue.Url, BlueWebServiceAPIKey = BlueDPUtilities.Encrypt(BlueStandInFixture.ApiKey) });
+        }
+
+        public new void Dispose()
+        {
+            base.Dispose();
+            Directory.Delete(_work, true);
+        }
+
+        /// <summary>
+        /// Saves ds1 with its Main block read through the given settings, userid and name mapped from the given source columns
+        /// </summary>
+        private DataBlockSettings Configure(DataSourceConnectionType connectionType, string userIdColumn, string nameColumn, Action<DataBlockSettings> settings)
+        {
+            DataSource users = BlueDataSourceManager.getInstance().GetBlueDataSourceListFromWebService().Single(x => x.DataSourceID == "ds1");
+            ApplicationManager.AddDataSourceToConfig(users);
+            Assert.True(ApplicationManager.SynchronizeDataSourceToBlueWebService(users));
+
+            BluePushDataMultiDSConfig config = ApplicationManager.GetBluePushDataMultiDSConfig();
+            DataSource ds = config.BlueDataSource.Single();
+            foreach (DataBlockSettings block in ds.DataBlock.Multi_DataBlocks)
+            {
+                block.IsActive = block.DataBlockName == "Main";
+            }
+            DataBlockSettings main = ds.GetDataBlocSettingsByName("Main");
+            main.ConnectionType = connectionType;
+            settings(main);
+            ds.GetSchemaByBlockName("Main").Schema[0].SourceField = userIdColumn;
+            ds.GetSchemaByBlockName("Main").Schema[1].SourceField = nameColumn;
+            ApplicationManager.SetBluePushDataMultiDSConfig(config);
+            return main;
+        }
+
+        private static string ImportAndExport()
+        {
+            var output = new List<string>();
+            TransactionProgressStatus status = ImportDataSource.Program.Import("ds1", false, output.Add);
+            Assert.True(status == TransactionProgressStatus.Success, string.Join(Environment.NewLine, output));
+            Assert.Contains("Progress: 100 Success! Datasource synchronized successfully.", output);
+            return Export();
+        }
+
+        private static string Export()
+        {
+            Assert.True(BlueDataSourceManager.getInstance().ExportDataSourceFromWebService("ds1"));
+            string file = Directory.GetFiles(AppContext.BaseDirectory, "*", SearchOption.AllDirectories).Where(x => x.Replace('\\', '/').Contains("download/ds1_")).OrderBy(File.GetLastWriteTimeUtc).Last();
+            return File.ReadAllText(file);
+        }
+
+        [Fact]
+        public void CsvFile()
+        {
+            string csv = Path.Combine(_work, "users.csv");
+            File.WriteAllText(csv, "\"User ID\",Name,Role\n1,\"Lee, Ann\",admin\n2,Bob\n");
+            DataBlockSettings main = Configure(DataSourceConnectionType.CsvFile, "User_ID", "Name_1", x => x.CsvFilePath = csv);
+
+            Assert.Contains("\"userid\",\"name\"\r\n\"1\",\"Lee, Ann\"\r\n\"2\",\"Bob\"".Replace("\r\n", Environment.NewLine), ImportAndExport());
+
+            var extractor = new CsvFileExtractor { _tmpCopyFilePath = ApplicationManager.CopyCSVFileToTempFolder(main) };
+            var block = new DataSourceBlock { DataBlockSettings = main, ConnectionType = DataSourceConnectionType.CsvFile };
+            Assert.Equal(new[] { "User_ID", "Name_1", "Role_1" }, extractor.retrieveColumnNames(block).Keys);
+            Assert.Equal(2, extractor.GetDataCount(block));
+            Assert.Equal("", extractor.retrieveData(block)[1][2]);
+            extractor.RemoveTempFile();
+
+            main.CsvFilePath = Path.Combine(_work, "missing.csv");
+            PushDataResponse missing = extractor.SendDataToBlueWebService(main, null, null, 10, "ds1", "key", 1, false, false, true, true, 0, 100);
+            Assert.False(missing.Result);
+            Assert.Equal("CSV File Extractor: failed to copy file", missing.LogMessage);
+        }
+
+        [Fact]
+        public void CanceledTransactionStopsThePush()
+        {
+            string csv = Path.Combine(_work, "users.csv");
+            File.WriteAllText(csv, "userid,name\n7,Canceled\n8,Canceled\n");
+            DataBlockSettings main = Configure(DataSourceConnectionType.CsvFile, "userid_1", "name_1", x => x.CsvFilePath = csv);
+            DataSource ds = ApplicationManager.GetDataSourceByID("ds1");
+
+            string apiKey = BlueStandInFixture.ApiKey;
+            var client = ApplicationManager.CreateBlueWebServiceClient(ApplicationManager.GetBlueWebServiceURL());
+            client.RegisterImport(ref apiKey, false, "ds1", false, false, false, out long transactionId);
+            BlueDataSourceManager.getInstance().CancelImportProcess(ds, transactionId, false, "Canceled by user.", false, false);
+
+            new CsvFileExtractor().SendDataToBlueWebService(main, ds.GetSchemaByBlockName("Main"), client, 1, "ds1", apiKey, transactionId, false, false, true, true, 0, 100);
+            client.FinalizeImport(ref apiKey, transactionId);
+
+            Assert.DoesNotContain("Canceled", Export());
+            Assert.Equal(TransactionProgressStatus.Canceled, DataTransactionLogic.GetCurrentDataTransaction("ds1").GetProgressStatus);
+        }
+
+        [Fact]
+        public void Odbc()
+        {
+            string database = Path.Combine(_work, "people.db");
+            using (var sqlite = new SqliteConnection("Data Source=" + database + ";Pooling=False"))
+            {
+                sqlite.Open();
+                var command = sqlite.CreateCommand();
+                command.CommandText = "CREATE TABLE people (user_id TEXT, full_name TEXT); INSERT INTO people VALUES ('10', 'Odbc One'), ('11', 'Odbc Two');";
+                command.ExecuteNonQuery();
+            }
+            DataBlockSettings main = Configure(DataSourceConnectionType.ODBC, "user_id", "full_name", x =>
+            {
+                x.ODBCDSN = "Driver=SQLite3;Database=" + database;
+                x.ODBCQuery = "select user_id, full_name from people order by user_id";
+            });
+
+            var exported = ImportAndExport();
+            Assert.Contains("\"10\",\"Odbc One\"", exported);
+            Assert.Contains("\"11\",\"Odbc Two\"", exported);
+
+            var extractor = new ODBCExtractor();
+            var block = new DataSourceBlock { DataBlockSettings = main, ConnectionType = DataSourceConnectionType.ODBC };
+            Assert.Equal(new[] { "user_id", "full_name" }, extractor.retrieveColumnNames(block).Keys);
+            Assert.Equal(2, extractor.GetDataCount(block));
+
+            main.ODBCDSN = "Driver=NoSuchDriver";
+            main.IsRequired = true;
+            PushDataResponse bad = extractor.SendDataToBlueWebService(main, null, null, 10, "ds1", "key", 1, false, false, true, true, 0, 100);
+            Assert.False(bad.Result);
+            Assert.StartsWith("Failed. ", bad.LogMessage);
+        }
+    }
+}
