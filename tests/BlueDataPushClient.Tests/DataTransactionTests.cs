@@ -32,8 +32,7 @@ namespace BlueDataPushClient.Tests
     /// <summary>
     /// The local progress database (DataSyncDB.sdf beside the program) as the extractors use it
     /// </summary>
-    [Collection("Settings")]
-    public class DataTransactionTests
+    public class DataTransactionTests : SettingsTestBase
     {
 
         [Fact]

@@ -9,7 +9,8 @@ using Xunit;
 namespace BlueDataPushClient.Tests
 {
     /// <summary>
-    /// Tests that read and write the settings files beside the program run one at a time, each from no settings at all
+    /// Tests that read and write the settings files and the progress database beside the program run one at a time,
+    /// each from no settings and no recorded transactions
     /// </summary>
     [CollectionDefinition("Settings", DisableParallelization = true)]
     public class SettingsCollection : ICollectionFixture<ProgressDatabaseFixture>
@@ -39,6 +40,13 @@ namespace BlueDataPushClient.Tests
             {
                 string path = AppContext.BaseDirectory + folder;
                 if (Directory.Exists(path)) Directory.Delete(path, true);
+            }
+            if (File.Exists(ProgressDatabaseFixture.DatabasePath))
+            {
+                using (var db = new Common.Model.DatasyncContext())
+                {
+                    db.Database.ExecuteSqlCommand("DELETE FROM DataTransactions");
+                }
             }
         }
     }
