@@ -96,6 +96,28 @@ namespace BlueDataPushClient.Tests
         }
 
         [Fact]
+        public void ExcelFile()
+        {
+            string workbook = Path.Combine(_work, "users.xlsx");
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "data", "users.xlsx"), workbook);
+            DataBlockSettings main = Configure(DataSourceConnectionType.ExcelFile, "User_ID", "Full_Name", x => x.ExcelFilePath = workbook);
+
+            var exported = ImportAndExport();
+            Assert.Contains("\"20\",\"Excel One\"", exported);
+            Assert.Contains("\"21\",\"Excel Two\"", exported);
+
+            var extractor = new ExcelFileExtractor();
+            var block = new DataSourceBlock { DataBlockSettings = main, ConnectionType = DataSourceConnectionType.ExcelFile };
+            Assert.Equal(new[] { "User_ID", "Full_Name" }, extractor.retrieveColumnNames(block).Keys);
+            Assert.Equal(2, extractor.GetDataCount(block));
+
+            main.ExcelFilePath = Path.Combine(_work, "missing.xlsx");
+            PushDataResponse missing = extractor.SendDataToBlueWebService(main, null, null, 10, "ds1", "key", 1, false, false, true, true, 0, 100);
+            Assert.False(missing.Result);
+            Assert.Equal("Excel File Extractor: failed to copy file", missing.LogMessage);
+        }
+
+        [Fact]
         public void CanceledTransactionStopsThePush()
         {
             string csv = Path.Combine(_work, "users.csv");
