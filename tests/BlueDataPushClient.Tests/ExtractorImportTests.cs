@@ -10,6 +10,7 @@ using BlueDataPushClient.Model;
 using BlueDataPushClient.Model.Config;
 using BlueDataPushClient.Utilities;
 using Microsoft.Data.Sqlite;
+using MySqlConnector;
 using Xunit;
 
 namespace BlueDataPushClient.Tests
@@ -115,6 +116,80 @@ namespace BlueDataPushClient.Tests
             PushDataResponse missing = extractor.SendDataToBlueWebService(main, null, null, 10, "ds1", "key", 1, false, false, true, true, 0, 100);
             Assert.False(missing.Result);
             Assert.Equal("Excel File Extractor: failed to copy file", missing.LogMessage);
+        }
+
+        /// <summary>
+        /// Runs SQL on the MariaDB server .ci/run starts (BDPC_MARIADB_PORT), which the Oracle and SQL Server stand-ins hand on to
+        /// </summary>
+        private static string MariaDb(string sql)
+        {
+            string port = Environment.GetEnvironmentVariable("BDPC_MARIADB_PORT");
+            Assert.False(string.IsNullOrEmpty(port), "start MariaDB as .ci/run does (BDPC_MARIADB_PORT)");
+            using (var connection = new MySqlConnection("Server=127.0.0.1;Port=" + port + ";User ID=root"))
+            {
+                connection.Open();
+                new MySqlCommand(sql, connection).ExecuteNonQuery();
+            }
+            return port;
+        }
+
+        [Fact]
+        public void Oracle()
+        {
+            string port = MariaDb("CREATE DATABASE IF NOT EXISTS blue; DROP TABLE IF EXISTS blue.PEOPLE; CREATE TABLE blue.PEOPLE (USER_ID VARCHAR(10), FULL_NAME VARCHAR(50));"
+                                  + "INSERT INTO blue.PEOPLE VALUES ('30', 'Oracle One'), ('31', 'Oracle Two');");
+            DataBlockSettings main = Configure(DataSourceConnectionType.Oracle, "USER_ID", "FULL_NAME", x =>
+            {
+                x.OracleServerInstance = "127.0.0.1";
+                x.OraclePort = port;
+                x.OracleDatabase = "blue";
+                x.OracleTableView = "people";
+                x.OracleUsername = "root";
+            });
+
+            var exported = ImportAndExport();
+            Assert.Contains("\"30\",\"Oracle One\"", exported);
+            Assert.Contains("\"31\",\"Oracle Two\"", exported);
+
+            var extractor = new OracleExtractor();
+            var block = new DataSourceBlock { DataBlockSettings = main, ConnectionType = DataSourceConnectionType.Oracle };
+            Assert.Equal(new[] { "USER_ID", "FULL_NAME" }, extractor.retrieveColumnNames(block).Keys);
+            Assert.Equal(2, extractor.GetDataCount(block));
+            Assert.Equal("31", extractor.retrieveDataToDataSet(block, 2, 2).Tables[0].Rows.Cast<System.Data.DataRow>().Single()["USER_ID"]);
+
+            main.OracleTableView = "no_such_table";
+            PushDataResponse bad = extractor.SendDataToBlueWebService(main, null, null, 10, "ds1", "key", 1, false, false, true, true, 0, 100);
+            Assert.False(bad.Result);
+            Assert.Contains("Failed to load data from Main", bad.LogMessage);
+        }
+
+        [Fact]
+        public void SqlServer()
+        {
+            string port = MariaDb("CREATE DATABASE IF NOT EXISTS dbo; DROP TABLE IF EXISTS dbo.people; CREATE TABLE dbo.people (user_id VARCHAR(10), full_name VARCHAR(50));"
+                                  + "INSERT INTO dbo.people VALUES ('40', 'Sql One'), ('41', 'Sql Two');");
+            DataBlockSettings main = Configure(DataSourceConnectionType.SQLServer, "user_id", "full_name", x =>
+            {
+                x.SQLServerInstance = "127.0.0.1," + port;
+                x.SQLDatabase = "dbo";
+                x.SQLTableView = "dbo.people";
+                x.SQLUsername = "root";
+            });
+
+            var exported = ImportAndExport();
+            Assert.Contains("\"40\",\"Sql One\"", exported);
+            Assert.Contains("\"41\",\"Sql Two\"", exported);
+
+            var extractor = new SQLServerExtractor();
+            var block = new DataSourceBlock { DataBlockSettings = main, ConnectionType = DataSourceConnectionType.SQLServer };
+            Assert.Equal(new[] { "user_id", "full_name" }, extractor.retrieveColumnNames(block).Keys);
+            Assert.Equal(2, extractor.GetDataCount(block));
+            Assert.Equal("41", extractor.retrieveDataToDataSet(block, 2, 2).Tables[0].Rows.Cast<System.Data.DataRow>().Single()["user_id"]);
+
+            main.SQLTableView = "dbo.no_such_table";
+            PushDataResponse bad = extractor.SendDataToBlueWebService(main, null, null, 10, "ds1", "key", 1, false, false, true, true, 0, 100);
+            Assert.False(bad.Result);
+            Assert.StartsWith("Failed. ", bad.LogMessage);
         }
 
         [Fact]
