@@ -237,6 +237,7 @@ namespace BlueDataPushClient.Tests
             var block = new DataSourceBlock { DataBlockSettings = main, ConnectionType = DataSourceConnectionType.ODBC };
             Assert.Equal(new[] { "user_id", "full_name" }, extractor.retrieveColumnNames(block).Keys);
             Assert.Equal(2, extractor.GetDataCount(block));
+            Assert.Equal("Odbc Two", extractor.retrieveData(block)[1][1]);
 
             main.ODBCDSN = "Driver=NoSuchDriver";
             main.IsRequired = true;

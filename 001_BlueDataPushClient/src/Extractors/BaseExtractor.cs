@@ -116,6 +116,14 @@ namespace BlueDataPushClient.Extractors
             return query;
         }
 
+        /// <summary>
+        /// The rows of a table as lists of their values' text, as retrieveData gives them
+        /// </summary>
+        protected static List<List<string>> ToStringRows(DataTable table)
+        {
+            return table.Rows.Cast<DataRow>().Select(row => row.ItemArray.Select(x => x.ToString()).ToList()).ToList();
+        }
+
         public MemoryStream MapNetTCPDataFromClientToBlue(MultiDataBlockSchema multiDBSchema, DataTable sourcedata, out string[] bluecolNames)
         {
             bluecolNames = null;

@@ -372,10 +372,7 @@ namespace BlueDataPushClient.Extractors
             List<List<string>> data = new List<List<string>>();
             try
             {
-                foreach (DataRow dataRow in ReadDataTable(dsb.DataBlockSettings, dsb.DataBlockSettings.ODBCQuery).Rows)
-                {
-                    data.Add(dataRow.ItemArray.Select(x => x.ToString()).ToList());
-                }
+                data = ToStringRows(ReadDataTable(dsb.DataBlockSettings, dsb.DataBlockSettings.ODBCQuery));
             }
             catch (Exception ex)
             {

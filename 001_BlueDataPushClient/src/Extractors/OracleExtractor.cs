@@ -735,10 +735,7 @@ namespace BlueDataPushClient.Extractors
                 DataSet dataSet = retrieveDataToDataSet(dsb);
                 if (dataSet != null && dataSet.Tables.Count > 0)
                 {
-                    foreach (DataRow row in dataSet.Tables[0].Rows)
-                    {
-                        data.Add(row.ItemArray.Select(x => x.ToString()).ToList());
-                    }
+                    data = ToStringRows(dataSet.Tables[0]);
                 }
             }
             catch (Exception ex)

@@ -122,10 +122,7 @@ namespace BlueDataPushClient.Extractors
             var data = new List<List<string>>();
             try
             {
-                foreach (DataRow row in ReadDataTable(dsb.DataBlockSettings, "SELECT * FROM " + GetTableName(dsb.DataBlockSettings)).Rows)
-                {
-                    data.Add(row.ItemArray.Select(x => x.ToString()).ToList());
-                }
+                data = ToStringRows(ReadDataTable(dsb.DataBlockSettings, "SELECT * FROM " + GetTableName(dsb.DataBlockSettings)));
             }
             catch (Exception ex)
             {
