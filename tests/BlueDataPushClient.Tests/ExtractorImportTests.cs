@@ -28,7 +28,7 @@ namespace BlueDataPushClient.Tests
             BlueDataPushConfigurationManager.Serialize(new BlueDataPushService { BlueWebServiceURL = blue.Url, BlueWebServiceAPIKey = BlueDPUtilities.Encrypt(BlueStandInFixture.ApiKey) });
         }
 
-        public new void Dispose()
+        public override void Dispose()
         {
             base.Dispose();
             Directory.Delete(_work, true);

@@ -24,10 +24,15 @@ namespace BlueDataPushClient.Tests
 
         protected SettingsTestBase()
         {
-            Dispose();
+            Clean();
         }
 
-        public void Dispose()
+        public virtual void Dispose()
+        {
+            Clean();
+        }
+
+        private static void Clean()
         {
             foreach (string file in Directory.GetFiles(AppContext.BaseDirectory))
             {
