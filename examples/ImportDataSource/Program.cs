@@ -1,6 +1,7 @@
 // Example: what the Blue Data Sync Windows service (an outside program) does for an import, run from the command line.
 // It loads a data source from the settings beside this program (XML\), registers the import with Blue, pushes each
-// active data block through its extractor, finishes the import and prints each block's result and the final progress.
+// active data block through its extractor, finishes the import (or cancels it when a block fails) and prints each block's
+// result and the final progress; at the end the data source's manual import request is cleared.
 // Usage: ImportDataSource DATASOURCE_ID [--stream]
 using System;
 using System.Collections.Generic;
@@ -11,6 +12,7 @@ using BlueDataPushClient.Common.Logic;
 using BlueDataPushClient.Core;
 using BlueDataPushClient.Extractors;
 using BlueDataPushClient.Model;
+using BlueDataPushClient.Model.Config;
 
 namespace ImportDataSource
 {
@@ -24,7 +26,18 @@ namespace ImportDataSource
                 return 2;
             }
 
-            TransactionProgressStatus status = Import(args[0], args.Contains("--stream"), Console.WriteLine);
+            TransactionProgressStatus status;
+            try
+            {
+                status = Import(args[0], args.Contains("--stream"), Console.WriteLine);
+            }
+            finally
+            {
+                // the import has ended: the client's "Import now" (IsAskedToManualImport) can be asked again
+                BluePushDataMultiDSConfig config = ApplicationManager.GetBluePushDataMultiDSConfig();
+                config.BlueDataSource.Where(x => string.Equals(x.DataSourceID, args[0], StringComparison.OrdinalIgnoreCase)).ToList().ForEach(x => x.IsAskedToManualImport = false);
+                ApplicationManager.SetBluePushDataMultiDSConfig(config);
+            }
             return status == TransactionProgressStatus.Success || status == TransactionProgressStatus.SuccessWithWarnings ? 0 : 1;
         }
 
@@ -47,9 +60,19 @@ namespace ImportDataSource
             for (int i = 0; i < blocks.Count && !failed; i++)
             {
                 DataBlockSettings block = blocks[i];
-                BaseExtractor extractor = ExtractorFactory.GetExtractor(block.ConnectionType.ToString());
-                PushDataResponse response = extractor.SendDataToBlueWebService(block, dataSource.GetSchemaByBlockName(block.DataBlockName), client, maxRows, dataSourceId, apiKey,
-                    transactionId, dataSource.AbortOnEmpty, stream, true, i == blocks.Count - 1, i * 100 / blocks.Count, (i + 1) * 100 / blocks.Count);
+                PushDataResponse response;
+                try
+                {
+                    BaseExtractor extractor = ExtractorFactory.GetExtractor(block.ConnectionType.ToString());
+                    response = extractor.SendDataToBlueWebService(block, dataSource.GetSchemaByBlockName(block.DataBlockName), client, maxRows, dataSourceId, apiKey,
+                        transactionId, dataSource.AbortOnEmpty, stream, true, i == blocks.Count - 1, i * 100 / blocks.Count, (i + 1) * 100 / blocks.Count);
+                }
+                catch (Exception ex)
+                {
+                    // an extractor that throws (a source that cannot be reached) fails its block
+                    ApplicationManager.LogWindowServiceEvent(ex);
+                    response = new PushDataResponse { Result = false, LogMessage = ex.Message };
+                }
                 print(block.DataBlockName + ": Result=" + response.Result + " HasWarningMessage=" + response.HasWarningMessage + " " + response.LogMessage?.Trim());
                 failed = !response.Result;
                 warnings |= response.HasWarningMessage;

@@ -92,16 +92,19 @@ public class Import
     public string DataSourceId;
     public int ProgressStatus;
     public Dictionary<string, BlockRows> Blocks = new Dictionary<string, BlockRows>();
+    public bool IsRunning => ProgressStatus >= 0 && ProgressStatus < BlueState.Finished;
 }
 
 /// <summary>Blue's state and its operations</summary>
 public class BlueState
 {
     private const string Ns = "http://tempuri.org/";
-    private const int Canceled = -2, NoImport = -3, Finished = 100;
+    public const int Finished = 100;
+    private const int Canceled = -2, NoImport = -3;
     private readonly BlueSeed _seed;
     private readonly List<Import> _imports = new List<Import>();
-    private long _nextTransactionId = 1000;
+    // transaction ids go on from the clock, so they do not repeat after a restart (the client's progress database keeps its rows)
+    private long _nextTransactionId = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
     private readonly Dictionary<string, (Type Request, Func<object, object> Handle)> _operations;
 
     public BlueState(BlueSeed seed)
@@ -176,7 +179,7 @@ public class BlueState
     {
         Key(r.APIKeyHeader);
         Source(r.DataSourceID);
-        if (_imports.Any(x => x.ProgressStatus >= 0 && x.ProgressStatus < Finished)) throw new InvalidOperationException("Another import is running.");
+        if (_imports.Any(x => x.IsRunning)) throw new InvalidOperationException("Another import is running.");
         var import = new Import { TransactionId = ++_nextTransactionId, DataSourceId = r.DataSourceID, ProgressStatus = 0 };
         _imports.Add(import);
         return new RegisterImportResponse { APIKeyHeader = r.APIKeyHeader, Message = "Import registered.", TransactionID = import.TransactionId };
@@ -186,7 +189,7 @@ public class BlueState
     {
         Key(apiKey);
         Import import = Transaction(transactionId);
-        if (import.ProgressStatus < 0 || import.ProgressStatus >= Finished)
+        if (!import.IsRunning)
         {
             return new BaseResponse2 { ApiKeyHeader = apiKey, Result = false, Message = "The import is not running." };
         }
@@ -244,7 +247,7 @@ public class BlueState
             APIKeyHeader = apiKey,
             DataSourceId = import?.DataSourceId ?? dataSourceId,
             ProgressStatus = import?.ProgressStatus ?? NoImport,
-            TransactionId = import?.TransactionId ?? -1
+            TransactionId = import?.IsRunning == true ? import.TransactionId : -1
         };
     }
 
@@ -257,7 +260,7 @@ public class BlueState
     private object GetCurrentImport(BaseRequest r)
     {
         Key(r.APIKeyHeader);
-        return Progress(r.APIKeyHeader, _imports.LastOrDefault(x => x.ProgressStatus >= 0 && x.ProgressStatus < Finished), null);
+        return Progress(r.APIKeyHeader, _imports.LastOrDefault(x => x.IsRunning), null);
     }
 
     /// <summary>The data source's rows as CSV: for each data block its name, its column names, then its rows</summary>

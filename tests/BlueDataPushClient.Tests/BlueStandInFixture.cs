@@ -37,10 +37,7 @@ namespace BlueDataPushClient.Tests
         public BlueStandInFixture()
         {
             File.WriteAllText(_seedPath, Seed);
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            int port = FreePort();
             Url = "http://127.0.0.1:" + port + "/BlueWebService.svc";
 
             string dll = typeof(BlueStandInFixture).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().Single(x => x.Key == "BlueWebServiceStandIn").Value;
@@ -60,6 +57,18 @@ namespace BlueDataPushClient.Tests
                 }
             }
             throw new TimeoutException("The Blue stand-in did not start.");
+        }
+
+        /// <summary>
+        /// A port of 127.0.0.1 that nothing listens on
+        /// </summary>
+        public static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
         }
 
         public void Dispose()

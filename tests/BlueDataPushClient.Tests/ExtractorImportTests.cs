@@ -1,7 +1,8 @@
 using System;
-using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text;
 using BlueDataPushClient.Common.Enums;
 using BlueDataPushClient.Common.Logic;
 using BlueDataPushClient.Core;
@@ -58,11 +59,24 @@ namespace BlueDataPushClient.Tests
             return main;
         }
 
+        /// <summary>
+        /// Runs the built ImportDataSource example as a program beside the tests, so it reads their settings; its exit code and output
+        /// </summary>
+        private static (int ExitCode, string Output) RunImport()
+        {
+            var start = new ProcessStartInfo("dotnet") { ArgumentList = { Path.Combine(AppContext.BaseDirectory, "ImportDataSource.dll"), "ds1" }, RedirectStandardOutput = true, RedirectStandardError = true };
+            using (Process import = Process.Start(start))
+            {
+                string output = import.StandardOutput.ReadToEnd() + import.StandardError.ReadToEnd();
+                import.WaitForExit();
+                return (import.ExitCode, output);
+            }
+        }
+
         private static string ImportAndExport()
         {
-            var output = new List<string>();
-            TransactionProgressStatus status = ImportDataSource.Program.Import("ds1", false, output.Add);
-            Assert.True(status == TransactionProgressStatus.Success, string.Join(Environment.NewLine, output));
+            var (exitCode, output) = RunImport();
+            Assert.True(exitCode == 0, output);
             Assert.Contains("Progress: 100 Success! Datasource synchronized successfully.", output);
             return Export();
         }
@@ -78,10 +92,16 @@ namespace BlueDataPushClient.Tests
         public void CsvFile()
         {
             string csv = Path.Combine(_work, "users.csv");
-            File.WriteAllText(csv, "\"User ID\",Name,Role\n1,\"Lee, Ann\",admin\n2,Bob\n");
+            // an ANSI (Windows-1252) file, as Windows programs write them
+            File.WriteAllBytes(csv, CodePagesEncodingProvider.Instance.GetEncoding(1252).GetBytes("\"User ID\",Name,Role\n1,\"Lee, Ann\",admin\n2,Zoë\n"));
             DataBlockSettings main = Configure(DataSourceConnectionType.CsvFile, "User_ID", "Name_1", x => x.CsvFilePath = csv);
+            ApplicationManager.SaveManualImportDataSource(ApplicationManager.GetDataSourceByID("ds1"));
 
-            Assert.Contains("\"userid\",\"name\"\r\n\"1\",\"Lee, Ann\"\r\n\"2\",\"Bob\"".Replace("\r\n", Environment.NewLine), ImportAndExport());
+            Assert.Contains("\"userid\",\"name\"\r\n\"1\",\"Lee, Ann\"\r\n\"2\",\"Zoë\"".Replace("\r\n", Environment.NewLine), ImportAndExport());
+            Assert.Equal(string.Empty, ApplicationManager.GetPushDataProcessStartedDSName());
+            // the import has ended: the client's cancel path (transaction id -1) finds nothing to cancel
+            Assert.Equal(100, BlueDataSourceManager.getInstance().GetProgressStatusFromBlueWebService("ds1", out long running));
+            Assert.Equal(-1, running);
 
             var extractor = new CsvFileExtractor { _tmpCopyFilePath = ApplicationManager.CopyCSVFileToTempFolder(main) };
             var block = new DataSourceBlock { DataBlockSettings = main, ConnectionType = DataSourceConnectionType.CsvFile };
@@ -138,15 +158,23 @@ namespace BlueDataPushClient.Tests
         {
             string port = MariaDb("CREATE DATABASE IF NOT EXISTS blue; DROP TABLE IF EXISTS blue.PEOPLE; CREATE TABLE blue.PEOPLE (USER_ID VARCHAR(10), FULL_NAME VARCHAR(50));"
                                   + "INSERT INTO blue.PEOPLE VALUES ('30', 'Oracle One'), ('31', 'Oracle Two');");
-            DataBlockSettings main = Configure(DataSourceConnectionType.Oracle, "USER_ID", "FULL_NAME", x =>
+            Func<string, DataBlockSettings> configure = oraclePort => Configure(DataSourceConnectionType.Oracle, "USER_ID", "FULL_NAME", x =>
             {
                 x.OracleServerInstance = "127.0.0.1";
-                x.OraclePort = port;
+                x.OraclePort = oraclePort;
                 x.OracleDatabase = "blue";
                 x.OracleTableView = "people";
                 x.OracleUsername = "root";
             });
 
+            // a server that cannot be reached fails the block and the import, and the next import is accepted
+            configure(BlueStandInFixture.FreePort().ToString());
+            var (exitCode, output) = RunImport();
+            Assert.Equal(1, exitCode);
+            Assert.Contains("Main: Result=False", output);
+            Assert.Contains("Progress: -100 Failed!", output);
+
+            DataBlockSettings main = configure(port);
             var exported = ImportAndExport();
             Assert.Contains("\"30\",\"Oracle One\"", exported);
             Assert.Contains("\"31\",\"Oracle Two\"", exported);

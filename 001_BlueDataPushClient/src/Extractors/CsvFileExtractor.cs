@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -519,7 +520,9 @@ namespace BlueDataPushClient.Extractors
             }
             else
             {
-                reader = new StreamReader(filePath, Encoding.Default, true);
+                // the system's ANSI code page (Encoding.Default on .NET Framework; on .NET it is UTF-8)
+                Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+                reader = new StreamReader(filePath, Encoding.GetEncoding(CultureInfo.CurrentCulture.TextInfo.ANSICodePage), true);
             }
 
             return reader;
