@@ -8,6 +8,7 @@ using BlueDataPushClient.Model;
 using BlueDataPushClient.Model.Config;
 using BlueDataPushClient.Model.MultiConverter;
 using BlueDataPushClient.Utilities;
+using BlueDataPushClient.ViewModel;
 using Xunit;
 
 namespace BlueDataPushClient.Tests
@@ -33,6 +34,18 @@ namespace BlueDataPushClient.Tests
 
             Assert.Equal("The connection failed: Invalid API key.", ApplicationManager.TestWebServiceURL(_blue.Url, "", "", "wrong"));
             Assert.StartsWith("The connection failed: ", ApplicationManager.TestWebServiceURL(new ConfigWebServiceCommandParameter { BlueWebServiceURL = "http://127.0.0.1:1/BlueWebService.svc" }));
+        }
+
+        [Fact]
+        public void WebServicePageSavedTwiceKeepsTheApiKeyAndPassword()
+        {
+            var page = new Config_WebServiceModelView();
+            page.btnUpdateClickCommand.Execute("ws-password");
+            page.btnUpdateClickCommand.Execute(string.Empty);
+
+            Assert.Equal(BlueStandInFixture.ApiKey, page.BlueWebServiceAPIKey);
+            Assert.NotNull(BlueDataSourceManager.getInstance().GetBlueDataSourceListFromWebService());
+            Assert.Equal("ws-password", BlueDPUtilities.Decrypt(ApplicationManager.GetBluePushDataAppConfig().BlueDataPushService.BlueWebServicePassword));
         }
 
         [Fact]

@@ -7,6 +7,7 @@ using BlueDataPushClient.Core;
 using BlueDataPushClient.Model;
 using BlueDataPushClient.Model.Config;
 using BlueDataPushClient.Utilities;
+using BlueDataPushClient.ViewModel;
 using Xunit;
 
 namespace BlueDataPushClient.Tests
@@ -49,6 +50,27 @@ namespace BlueDataPushClient.Tests
             ApplicationManager.SetBluePushDataMultiDSConfig(ApplicationManager.GetBluePushDataMultiDSConfig());
             ApplicationManager.SetBluePushDataMultiDSConfig(ApplicationManager.GetBluePushDataMultiDSConfig_NoPasswordDecryption());
             Assert.Equal("pw", ApplicationManager.GetBluePushDataMultiDSConfig().BlueDataSource[0].DataBlock.Multi_DataBlocks[0].ODBCPassword);
+        }
+
+        [Fact]
+        public void ConfigurationPagesKeepWhatOtherPagesSavedSince()
+        {
+            ApplicationManager.SetBluePushDataMultiDSConfig(new BluePushDataMultiDSConfig { BlueDataSource = new List<DataSource> { DataSourceWithPassword("pw") } });
+            var configurationPage = new ConfigurationViewModel();
+            var dataSourcesPage = new Config_DataSourceViewModel();
+
+            new Config_ApplicationViewModel().btnUpdateConfigurationCommand.Execute(null);
+            ApplicationManager.AddDataSourceToConfig(new DataSource { DataSourceName = "Courses", DataSourceID = "ds2", WebServiceURL = "http://127.0.0.1:1/ws" });
+            configurationPage.DataSourceAccessKey = "access";
+            configurationPage.btnUpdateClickCommand.Execute(null);
+            dataSourcesPage.btnUpdateClickCommand.Execute(null);
+
+            BluePushDataAppConfig appConfig = ApplicationManager.GetBluePushDataAppConfig();
+            Assert.True(appConfig.IsEncryptedMultiDSPasswords);
+            Assert.Equal("access", appConfig.BlueDataSourceAccessKey);
+            Assert.Equal(new[] { "ds1", "ds2" }, ApplicationManager.GetBluePushDataMultiDSConfig().BlueDataSource.Select(x => x.DataSourceID));
+            Assert.Equal("pw", ApplicationManager.GetDataSourceByID("ds1").DataBlock.Multi_DataBlocks[0].ODBCPassword);
+            Assert.Equal("Datasources are updated successfully.", ApplicationManager.GrowlNotifications[0].Message);
         }
 
         [Fact]

@@ -111,7 +111,8 @@ namespace BlueDataPushClient.Core
         {
             lock (GrowlNotificationsLock)
             {
-                GrowlNotifications.Add(new GrowlNotification { Title = title, Message = message, Type = notificationType });
+                // the newest first, so it stays in sight
+                GrowlNotifications.Insert(0, new GrowlNotification { Title = title, Message = message, Type = notificationType });
             }
         }
 
@@ -431,7 +432,7 @@ namespace BlueDataPushClient.Core
                 {
                     if (!string.IsNullOrEmpty(user))
                     {
-                        client.ClientCredentials.Windows.ClientCredential = new NetworkCredential(user, GetBluePushDataAppConfig()?.BlueDataPushService?.BlueWebServicePassword, domain);
+                        client.ClientCredentials.Windows.ClientCredential = new NetworkCredential(user, BlueDPUtilities.Decrypt(GetBluePushDataAppConfig()?.BlueDataPushService?.BlueWebServicePassword), domain);
                     }
                     return client.TestWebService(ref apiKey);
                 });

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Input;
 using BlueDataPushClient.Command;
 using BlueDataPushClient.Core;
@@ -143,13 +144,21 @@ namespace BlueDataPushClient.ViewModel
         {
             bool bRes1 = false; 
 
+            // the settings and data sources as stored now, which other pages may have changed since this page read them,
+            // with what this page changes: which data sources are selected
+            _bluePushDataAppConfig = BlueDataPushConfigurationManager.Deserialize("BluePushDataAppConfig") as BluePushDataAppConfig;
             if (this._bluePushDataAppConfig != null)
             {
                 BlueDataPushConfigurationManager.Serialize(_bluePushDataAppConfig);
             }
             if (DataSourceCollection != null)
             {
-                this._mds.BlueDataSource = DataSourceCollection;
+                this._mds = BlueDataPushConfigurationManager.Deserialize("BluePushDataMultiDSConfig") as BluePushDataMultiDSConfig;
+                foreach (DataSource ds in _mds.BlueDataSource)
+                {
+                    ds.IsSelectedInConfiguration = DataSourceCollection.FirstOrDefault(x => x.DataSourceID == ds.DataSourceID)?.IsSelectedInConfiguration ?? ds.IsSelectedInConfiguration;
+                }
+                this.DataSourceCollection = _mds.BlueDataSource;
                 BlueDataPushConfigurationManager.Serialize(_mds);
                 bRes1 = true;
             }

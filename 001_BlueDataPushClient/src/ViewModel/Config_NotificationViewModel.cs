@@ -172,6 +172,7 @@ namespace BlueDataPushClient.ViewModel
             {
                 _blueNotification.SSLEnable = value;
                 RaisePropertyChangedEvent("cbSSLChecked");
+                RaisePropertyChangedEvent("cbSSLEnabled");
             }
         }
 

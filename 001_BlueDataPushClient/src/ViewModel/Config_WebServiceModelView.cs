@@ -242,9 +242,15 @@ namespace BlueDataPushClient.ViewModel
             bool bSaveSuccess = false;
             if(_blueDataPushService != null)
             {
+                // the password typed on the page (the Save click hands it on); an empty box keeps the stored one
+                if (!string.IsNullOrEmpty(obj as string))
+                {
+                    _blueDataPushService.BlueWebServicePassword = BlueDPUtilities.Encrypt((string)obj);
+                }
                 _blueDataPushService.BlueWebServiceAPIKey = string.IsNullOrEmpty(BlueWebServiceAPIKey) ? BlueWebServiceAPIKey : BlueDPUtilities.Encrypt(BlueWebServiceAPIKey);
                 _blueDataPushService.IsWebServiceURLModified = true;
                 BlueDataPushConfigurationManager.Serialize(_blueDataPushService);
+                InitiateComponents();
                 bSaveSuccess = true;
             }
             string successMessage = string.Empty;

@@ -120,8 +120,11 @@ namespace BlueDataPushClient.ViewModel
             bool bValidated = false;
             if (BluePushDataAppConfig != null)
             {
-                BlueDataPushClient.Model.Config.BlueDataPushConfigurationManager.Serialize(BluePushDataAppConfig);
+                // the access key on the settings as stored now, which other pages may have changed since this page read them
+                string accessKey = BluePushDataAppConfig.BlueDataSourceAccessKey;
                 BluePushDataAppConfig = BlueDataPushClient.Model.Config.BlueDataPushConfigurationManager.Deserialize("BluePushDataAppConfig") as BluePushDataAppConfig;
+                BluePushDataAppConfig.BlueDataSourceAccessKey = accessKey;
+                BlueDataPushClient.Model.Config.BlueDataPushConfigurationManager.Serialize(BluePushDataAppConfig);
                 bValidated = true;
             }
            

@@ -36,6 +36,7 @@ namespace BlueDataPushClient.ViewModel
         private bool _replaceExistingBlueRoles;
         private bool _replaceExistingDSAccessKey;
         private bool _replaceExistingLangPreferences;
+        private bool _abortOnEmpty;
         private bool _isEnabledReplaceExistingBlueRoles;
         private bool _isEnabledReplaceExistingDSAccessKey;
         private bool _isEnabledReplaceExistingLangPreferences;
@@ -129,6 +130,7 @@ namespace BlueDataPushClient.ViewModel
                 ReplaceExistingBlueRoles = this.currentDS.ReplaceBlueRole;
                 ReplaceExistingDSAccessKey = this.currentDS.ReplaceDataSourceAccessKey;
                 ReplaceExistingLangPreferences = this.currentDS.ReplaceLanguagePreferences;
+                AbortOnEmpty = this.currentDS.AbortOnEmpty;
 
                 if(this.currentDS.ScheduledDataSourceSettings != null && !string.IsNullOrEmpty(this.currentDS.ScheduledDataSourceSettings.ScheduleDataSourceImport)
                     && this.currentDS.ScheduledDataSourceSettings.ScheduleDataSourceImport.ToLower() == "true")
@@ -286,6 +288,15 @@ namespace BlueDataPushClient.ViewModel
             {
                 _replaceExistingLangPreferences = value;
                 RaisePropertyChangedEvent("ReplaceExistingLangPreferences");
+            }
+        }
+        public bool AbortOnEmpty
+        {
+            get { return _abortOnEmpty; }
+            set
+            {
+                _abortOnEmpty = value;
+                RaisePropertyChangedEvent("AbortOnEmpty");
             }
         }
         public bool IsEnabledReplaceExistingBlueRoles
@@ -528,6 +539,7 @@ namespace BlueDataPushClient.ViewModel
                         ds.ReplaceBlueRole = scheduledExportParameter.ReplaceExistingBlueRoles.ToLower() == "true" ? true : false;
                         ds.ReplaceDataSourceAccessKey= scheduledExportParameter.ReplaceDataSourceAccessKeys.ToLower() == "true" ? true : false;
                         ds.ReplaceLanguagePreferences = scheduledExportParameter.ReplaceLanguagePreferences.ToLower() == "true" ? true : false;
+                        ds.AbortOnEmpty = scheduledExportParameter.AbortOnEmpty.ToLower() == "true";
                         break;
                     }
                 }

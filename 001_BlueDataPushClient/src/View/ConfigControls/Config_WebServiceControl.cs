@@ -19,6 +19,7 @@ namespace BlueDataPushClient.View.ConfigControls
         private void Button_Click(object sender, RoutedEventArgs e)
         {
             BlueWSPassword = pbPasswordWS.Password;
+            ((ViewModel.Config_WebServiceModelView)DataContext).btnUpdateClickCommand.Execute(BlueWSPassword);
         }
     }
 }
