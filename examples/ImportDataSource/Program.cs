@@ -1,7 +1,8 @@
 // Example: what the Blue Data Sync Windows service (an outside program) does for an import, run from the command line.
 // It loads a data source from the settings beside this program (XML\), registers the import with Blue, pushes each
-// active data block through its extractor, finishes the import (or cancels it when a block fails) and prints each block's
-// result and the final progress; at the end the data source's manual import request is cleared.
+// active data block (the required ones and those the client validated) through its extractor, finishes the import
+// (or cancels it when a block fails) and prints each block's result and the final progress; at the end the data
+// source's manual import request is cleared.
 // Usage: ImportDataSource DATASOURCE_ID [--stream]
 using System;
 using System.Collections.Generic;
@@ -49,7 +50,8 @@ namespace ImportDataSource
             DataSource dataSource = ApplicationManager.GetDataSourceByID(dataSourceId) ?? throw new ArgumentException("No data source " + dataSourceId + " in the settings.");
             string apiKey = ApplicationManager.GetBlueWebServiceAPIKey();
             int maxRows = int.Parse(ApplicationManager.GetBluePushDataAppConfig().MaxRowCountPushedToWebService ?? "1000");
-            List<DataBlockSettings> blocks = dataSource.DataBlock.Multi_DataBlocks.Where(x => x.IsActive).ToList();
+            // the active data blocks: the required ones and those whose settings the client has validated
+            List<DataBlockSettings> blocks = dataSource.DataBlock.Multi_DataBlocks.Where(x => x.IsActive && (x.IsRequired || x.IsValidDataBlock)).ToList();
 
             BlueWebServiceClient client = ApplicationManager.CreateBlueWebServiceClient(ApplicationManager.GetBlueWebServiceURL());
             client.RegisterImport(ref apiKey, dataSource.AbortOnEmpty, dataSourceId, dataSource.ReplaceBlueRole, dataSource.ReplaceDataSourceAccessKey, dataSource.ReplaceLanguagePreferences, out long transactionId);

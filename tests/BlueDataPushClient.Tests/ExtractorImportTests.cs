@@ -9,7 +9,9 @@ using BlueDataPushClient.Core;
 using BlueDataPushClient.Extractors;
 using BlueDataPushClient.Model;
 using BlueDataPushClient.Model.Config;
+using BlueDataPushClient.Model.MultiConverter;
 using BlueDataPushClient.Utilities;
+using BlueDataPushClient.ViewModel;
 using Microsoft.Data.Sqlite;
 using MySqlConnector;
 using Xunit;
@@ -218,6 +220,46 @@ namespace BlueDataPushClient.Tests
             PushDataResponse bad = extractor.SendDataToBlueWebService(main, null, null, 10, "ds1", "key", 1, false, false, true, true, 0, 100);
             Assert.False(bad.Result);
             Assert.StartsWith("Failed. ", bad.LogMessage);
+        }
+
+        /// <summary>
+        /// The data block editor (its non-UI part) on ds1 as added from Blue: the Main block read from a CSV file
+        /// </summary>
+        [Fact]
+        public void DataBlockEditorValidatesAndSavesTheBlock()
+        {
+            string csv = Path.Combine(_work, "editor.csv");
+            File.WriteAllText(csv, "userid,name\n50,Editor One\n");
+            DataSource users = BlueDataSourceManager.getInstance().GetBlueDataSourceListFromWebService().Single(x => x.DataSourceID == "ds1");
+            ApplicationManager.AddDataSourceToConfig(users);
+            Assert.True(ApplicationManager.SynchronizeDataSourceToBlueWebService(users));
+            (ApplicationManager.DataSourceName, ApplicationManager.DataSourceID, ApplicationManager.DataSourceBlueWSURL) = ("Users", "ds1", users.WebServiceURL);
+
+            var editor = new EditDS_DataBlockViewModel();
+            DSDetailSubMenuMonitor.GetInstance().OnMenuChanged("import_export");
+            editor.SelectedDataBlock = editor.DataBlocks.Single(x => x.DataBlockName == "Main");
+            Assert.Equal(new[] { "userid", "name" }, editor.Mappings.Select(x => x.TargetField));
+
+            string Save(string file, string nameColumn, string password)
+            {
+                editor.Mappings[0].SourceField = "userid_1";
+                editor.Mappings[1].SourceField = nameColumn;
+                editor.SaveDataBlock(new DSDatablockCommandParameter { DataBlockName = "Main", ConnectionType = DataSourceConnectionType.CsvFile, CSVFilePath = file, CsvNetCredPassword = password }, editor.Mappings);
+                return editor.ValidationMessage;
+            }
+
+            Assert.Equal("The data block field mappings are not validated.", Save(csv, "surname", "net-pw"));
+            Assert.Equal(new[] { "userid_1", "name_1" }, editor.SourceColumns);
+            Assert.StartsWith("The columns of the source could not be read. Could not find file", Save(Path.Combine(_work, "missing.csv"), "name_1", ""));
+            Assert.False(ApplicationManager.GetDataSourceByID("ds1").IsValidDataBlockSettings);
+
+            Assert.Equal(string.Empty, Save(csv, "name_1", null));
+            DataSource stored = ApplicationManager.GetDataSourceByID("ds1");
+            Assert.True(stored.IsValidDataBlockSettings);
+            Assert.Equal(ValidationStatus.Validated, stored.GetDataBlocSettingsByName("Main").ValidationStatus);
+            Assert.Equal("net-pw", stored.GetDataBlocSettingsByName("Main").CsvNetCredPassword);
+            Assert.Equal("name_1", stored.GetSchemaByBlockName("Main").Schema[1].SourceField);
+            Assert.Contains("\"50\",\"Editor One\"", ImportAndExport());
         }
 
         [Fact]

@@ -2,7 +2,9 @@ using System;
 using System.Globalization;
 using System.Windows.Controls;
 using System.Windows.Data;
+using BlueDataPushClient.Model;
 using BlueDataPushClient.Model.MultiConverter;
+using BlueDataPushClient.ViewModel;
 
 namespace BlueDataPushClient.Converter
 {
@@ -104,6 +106,41 @@ namespace BlueDataPushClient.Converter
                 ReplaceLanguagePreferences = Flag(values, 6).ToString(),
                 AbortOnEmpty = Flag(values, 7).ToString(),
                 ScheduledEndDate = values.Length > 8 && values[8] is DateTime end ? end.ToString(CultureInfo.CurrentCulture) : null
+            };
+        }
+    }
+
+    /// <summary>
+    /// Data block name, type, connection (a Connection), the ODBC, CSV, Excel, SQL Server and Oracle fields (passwords aside), the mappings ListView
+    /// </summary>
+    public class DSDatablockCommandParameterConverter : CommandParameterConverter
+    {
+        public override object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
+        {
+            return new DSDatablockCommandParameter
+            {
+                DataBlockName = Text(values, 0),
+                DataBlockType = Text(values, 1),
+                ConnectionType = values.Length > 2 && values[2] is Connection connection ? connection.ConnectionType : default(DataSourceConnectionType),
+                ODBCDSN = Text(values, 3),
+                ODBCQuery = Text(values, 4),
+                ODBCUsername = Text(values, 5),
+                CSVFilePath = Text(values, 6),
+                CsvNetCredUsername = Text(values, 7),
+                CsvNetCredDomain = Text(values, 8),
+                ExcelFilePath = Text(values, 9),
+                ExcelNetCredUsername = Text(values, 10),
+                ExcelNetCredDomain = Text(values, 11),
+                SQLServerInstance = Text(values, 12),
+                SQLDatabase = Text(values, 13),
+                SQLTableView = Text(values, 14),
+                SQLUsername = Text(values, 15),
+                OracleServerInstance = Text(values, 16),
+                OraclePort = Text(values, 17),
+                OracleDatabase = Text(values, 18),
+                OracleTableView = Text(values, 19),
+                OracleUsername = Text(values, 20),
+                DataBlockListView = values.Length > 21 ? values[21] as ListView : null
             };
         }
     }

@@ -85,6 +85,14 @@ namespace BlueDataPushClient.Model
             this.IsRequired = dataBlockInfo.IsRequired;
         }
 
+        /// <summary>
+        /// GetValidationMessage, for the data block list
+        /// </summary>
+        public string ValidationMessage
+        {
+            get { return GetValidationMessage(); }
+        }
+
         public string GetValidationMessage()
         {
             if (this.ValidationStatus == ValidationStatus.Remotely_Removed)

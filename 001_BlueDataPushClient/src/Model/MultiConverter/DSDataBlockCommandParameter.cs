@@ -11,15 +11,19 @@ namespace BlueDataPushClient.Model.MultiConverter
         public string CSVFilePath { get; set; }
         public string CsvNetCredUsername { get; set; }
         public string CsvNetCredDomain { get; set; }
+        public string CsvNetCredPassword { get; set; }
         public string ExcelFilePath { get; set; }
         public string ExcelNetCredUsername { get; set; }
         public string ExcelNetCredDomain { get; set; }
+        public string ExcelNetCredPassword { get; set; }
         public string SQLServerInstance { get; set; }
         public string SQLDatabase { get; set; }
         public string SQLTableView { get; set; }
         public string SQLUsername { get; set; }
         public string SQLPassword { get; set; }
         public string OracleServerInstance { get; set; }
+        public string OraclePort { get; set; }
+        public string OracleDatabase { get; set; }
         public string OracleTableView { get; set; }
         public string OracleUsername { get; set; }
         public string OraclePassword { get; set; }

@@ -39,6 +39,11 @@ namespace BlueDataPushClient.View.EditDSControls
 
         private void ARDSDatablockList_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            // the form shows the chosen data block: a password typed for another one is not kept
+            foreach (PasswordBox pBox in BlueDPUtilities.FindVisualChildren<PasswordBox>(EditDS_DataBlock.EditDS_DataBlockUserControl))
+            {
+                pBox.Clear();
+            }
         }
     }
 }
