@@ -212,7 +212,7 @@ namespace BlueDataPushClient.ViewModel
             settings.OraclePassword = string.IsNullOrEmpty(parameter.OraclePassword) ? settings.OraclePassword : parameter.OraclePassword;
 
             // the extractors log what fails and give no columns: the reason is the error logged meanwhile
-            int loggedEvents = GetApplicationLog().Count;
+            DateTime readStart = DateTime.Now;
             Dictionary<string, string> columns = ExtractorFactory.GetExtractor(settings.ConnectionType.ToString())
                 .retrieveColumnNames(new DataSourceBlock { DataBlockSettings = settings, ConnectionType = settings.ConnectionType, Multi_DataBlocks = dataSource.DataBlock.Multi_DataBlocks });
             dataSource.GetSchemaByBlockName(settings.DataBlockName).Schema = mappings;
@@ -220,7 +220,7 @@ namespace BlueDataPushClient.ViewModel
                                         && mappings.All(x => string.IsNullOrEmpty(x.SourceField) || columns.ContainsKey(x.SourceField));
             settings.ValidationStatus = settings.IsValidDataBlock ? ValidationStatus.Validated : ValidationStatus.Not_Validated;
             string message = columns.Count > 0 ? settings.GetValidationMessage()
-                             : "The columns of the source could not be read. " + GetApplicationLog().Skip(loggedEvents).LastOrDefault()?.AppLogTitle;
+                             : "The columns of the source could not be read. " + GetApplicationLog().LastOrDefault(x => x.CreationDateTime >= readStart)?.AppLogTitle;
 
             BluePushDataMultiDSConfig config = ApplicationManager.GetBluePushDataMultiDSConfig();
             config.UpdateDataSource(dataSource);
