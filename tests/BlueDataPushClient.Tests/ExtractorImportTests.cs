@@ -94,8 +94,8 @@ namespace BlueDataPushClient.Tests
         public void CsvFile()
         {
             string csv = Path.Combine(_work, "users.csv");
-            // an ANSI (Windows-1252) file, as Windows programs write them
-            File.WriteAllBytes(csv, CodePagesEncodingProvider.Instance.GetEncoding(1252).GetBytes("\"User ID\",Name,Role\n1,\"Lee, Ann\",admin\n2,Zoë\n"));
+            // an ANSI (Windows-1252) file, as Windows programs write them, with a column that has no name
+            File.WriteAllBytes(csv, CodePagesEncodingProvider.Instance.GetEncoding(1252).GetBytes("\"User ID\",,Name,Role\n1,x,\"Lee, Ann\",admin\n2,y,Zoë\n"));
             DataBlockSettings main = Configure(DataSourceConnectionType.CsvFile, "User_ID", "Name_1", x => x.CsvFilePath = csv);
             ApplicationManager.SaveManualImportDataSource(ApplicationManager.GetDataSourceByID("ds1"));
 
@@ -109,7 +109,9 @@ namespace BlueDataPushClient.Tests
             var block = new DataSourceBlock { DataBlockSettings = main, ConnectionType = DataSourceConnectionType.CsvFile };
             Assert.Equal(new[] { "User_ID", "Name_1", "Role_1" }, extractor.retrieveColumnNames(block).Keys);
             Assert.Equal(2, extractor.GetDataCount(block));
-            Assert.Equal("", extractor.retrieveData(block)[1][2]);
+            Assert.Equal("", extractor.retrieveData(block)[1][3]);
+            Assert.Equal("Lee, Ann", extractor.retrieveDataToDataSet(block).Tables[0].Rows[0]["Name_1"]);
+            Assert.Equal("Zoë", extractor.RetrieveData(new DataSource { DataBlock = block }).Last()["Name_1"]);
             extractor.RemoveTempFile();
 
             main.CsvFilePath = Path.Combine(_work, "missing.csv");
@@ -135,6 +137,7 @@ namespace BlueDataPushClient.Tests
             Assert.Equal(2, extractor.GetDataCount(block));
 
             main.ExcelFilePath = Path.Combine(_work, "missing.xlsx");
+            Assert.Equal(0, extractor.GetDataCount(block));
             PushDataResponse missing = extractor.SendDataToBlueWebService(main, null, null, 10, "ds1", "key", 1, false, false, true, true, 0, 100);
             Assert.False(missing.Result);
             Assert.Equal("Excel File Extractor: failed to copy file", missing.LogMessage);
@@ -259,6 +262,13 @@ namespace BlueDataPushClient.Tests
             Assert.Equal(ValidationStatus.Validated, stored.GetDataBlocSettingsByName("Main").ValidationStatus);
             Assert.Equal("net-pw", stored.GetDataBlocSettingsByName("Main").CsvNetCredPassword);
             Assert.Equal("name_1", stored.GetSchemaByBlockName("Main").Schema[1].SourceField);
+
+            // a data block that has no field schema yet gets one with its mappings
+            BluePushDataMultiDSConfig config = ApplicationManager.GetBluePushDataMultiDSConfig();
+            config.BlueDataSource.Single().MultiDataBlockSchema.Clear();
+            ApplicationManager.SetBluePushDataMultiDSConfig(config);
+            Assert.Equal(string.Empty, Save(csv, "name_1", null));
+            Assert.Equal("name_1", ApplicationManager.GetDataSourceByID("ds1").GetSchemaByBlockName("Main").Schema[1].SourceField);
             Assert.Contains("\"50\",\"Editor One\"", ImportAndExport());
         }
 
@@ -296,7 +306,8 @@ namespace BlueDataPushClient.Tests
             DataBlockSettings main = Configure(DataSourceConnectionType.ODBC, "user_id", "full_name", x =>
             {
                 x.ODBCDSN = "Driver=SQLite3;Database=" + database;
-                x.ODBCQuery = "select user_id, full_name from people order by user_id";
+                // a second column whose name Blue would give as user_id too: the first is kept
+                x.ODBCQuery = "select user_id, user_id as \"user id\", full_name from people order by user_id";
             });
 
             var exported = ImportAndExport();

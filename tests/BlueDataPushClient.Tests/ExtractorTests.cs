@@ -39,24 +39,42 @@ namespace BlueDataPushClient.Tests
             Assert.Equal("SELECT [user id],[Full]]Name] FROM [Sheet1$]", extractor.Query(Mapped(DataSourceConnectionType.ExcelFile), "Sheet1$"));
             Assert.Equal("select * from people", extractor.Query(Mapped(DataSourceConnectionType.ODBC), ""));
             Assert.Equal(string.Empty, extractor.Query(new DataSource(), ""));
+
+            // a mapped field that is not among the available fields is queried as it is named
+            DataSource unlisted = Mapped(DataSourceConnectionType.Oracle);
+            unlisted.Schema.Add(new Schema { SourceField = "extra" });
+            Assert.Equal("SELECT user id,Full]Name,extra FROM HR.PEOPLE", extractor.Query(unlisted, ""));
         }
 
         [Fact]
         public void MapDataKeepsMappedColumnsInSchemaOrder()
         {
-            var schema = new MultiDataBlockSchema { Schema = new List<Schema> { new Schema { SourceField = "b", TargetField = "B" }, new Schema { SourceField = "", TargetField = "unmapped" }, new Schema { SourceField = "a", TargetField = "A" } } };
+            // a source column with no Blue field is not pushed
+            var schema = new MultiDataBlockSchema { Schema = new List<Schema> { new Schema { SourceField = "b", TargetField = "B" }, new Schema { SourceField = "", TargetField = "unmapped" },
+                                                                                 new Schema { SourceField = "c", TargetField = "" }, new Schema { SourceField = "a", TargetField = "A" } } };
             var table = new DataTable();
             table.Columns.Add("a");
             table.Columns.Add("b");
-            table.Rows.Add("a1", "b1");
-            table.Rows.Add("a2", "b2");
+            table.Columns.Add("c");
+            table.Rows.Add("a1", "b1", "c1");
+            table.Rows.Add("a2", "b2", "c2");
 
-            var rows = new CsvFileExtractor().MapDataFromClientToBlue(schema, table, out string[] blueColumns);
+            var extractor = new CsvFileExtractor();
+            var rows = extractor.MapDataFromClientToBlue(schema, table, out string[] blueColumns);
 
             Assert.Equal(new[] { "B", "A" }, blueColumns);
             Assert.Equal(2, rows.Length);
             Assert.Equal("b2", rows[1].IDataRowValue[0].IDataObjValue);
             Assert.Equal("a2", rows[1].IDataRowValue[1].IDataObjValue);
+
+            // the stream form: one serialized list of values a row
+            using (MemoryStream stream = extractor.MapNetTCPDataFromClientToBlue(schema, table, out string[] streamColumns))
+            {
+                Assert.Equal(blueColumns, streamColumns);
+                var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                formatter.Deserialize(stream);
+                Assert.Equal(new object[] { "b2", "a2" }, ((System.Collections.ArrayList)formatter.Deserialize(stream)).ToArray());
+            }
         }
 
         [Fact]

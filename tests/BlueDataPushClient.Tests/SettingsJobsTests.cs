@@ -71,6 +71,11 @@ namespace BlueDataPushClient.Tests
             Assert.Equal(new[] { "ds1", "ds2" }, ApplicationManager.GetBluePushDataMultiDSConfig().BlueDataSource.Select(x => x.DataSourceID));
             Assert.Equal("pw", ApplicationManager.GetDataSourceByID("ds1").DataBlock.Multi_DataBlocks[0].ODBCPassword);
             Assert.Equal("Datasources are updated successfully.", ApplicationManager.GrowlNotifications[0].Message);
+
+            // an access key edited on the data sources page is saved with it
+            dataSourcesPage.DataSourceAccessKey = "edited";
+            dataSourcesPage.btnUpdateClickCommand.Execute(null);
+            Assert.Equal("edited", ApplicationManager.GetBluePushDataAppConfig().BlueDataSourceAccessKey);
         }
 
         [Fact]

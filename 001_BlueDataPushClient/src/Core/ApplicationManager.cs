@@ -432,6 +432,10 @@ namespace BlueDataPushClient.Core
                 {
                     if (!string.IsNullOrEmpty(user))
                     {
+                        // the binding sends the Windows credential when the server asks for it
+                        BasicHttpBinding binding = (BasicHttpBinding)client.Endpoint.Binding;
+                        binding.Security.Mode = binding.Security.Mode == BasicHttpSecurityMode.None ? BasicHttpSecurityMode.TransportCredentialOnly : binding.Security.Mode;
+                        binding.Security.Transport.ClientCredentialType = HttpClientCredentialType.Windows;
                         client.ClientCredentials.Windows.ClientCredential = new NetworkCredential(user, BlueDPUtilities.Decrypt(GetBluePushDataAppConfig()?.BlueDataPushService?.BlueWebServicePassword), domain);
                     }
                     return client.TestWebService(ref apiKey);

@@ -68,11 +68,13 @@ namespace BlueDataPushClient.Extractors
 
                         string fieldName = fieldSchema.SourceField;
                         int index = -1;
+                        int position = -1;
                         foreach (var str in dataSource.AvailableFields)
                         {
-                            index += 1;
+                            position += 1;
                             if (string.Equals(fieldSchema.SourceField, str, StringComparison.OrdinalIgnoreCase))
                             {
+                                index = position;
                                 break;
                             }
                         }
@@ -136,7 +138,7 @@ namespace BlueDataPushClient.Extractors
                 for (var i = 0; i < multiDBSchema.Schema.Count; i++)
                 {
                     var field = multiDBSchema.Schema[i];
-                    if (!string.IsNullOrEmpty(field.SourceField))
+                    if (!string.IsNullOrEmpty(field.SourceField) && !string.IsNullOrEmpty(field.TargetField))
                     {
                         sourcecolNames[i] = field.SourceField;
                         bluecolNames[i] = field.TargetField;
@@ -186,7 +188,7 @@ namespace BlueDataPushClient.Extractors
                 for (var i = 0; i < multiDBSchema.Schema.Count; i++)
                 {
                     var field = multiDBSchema.Schema[i];
-                    if (!string.IsNullOrEmpty(field.SourceField))
+                    if (!string.IsNullOrEmpty(field.SourceField) && !string.IsNullOrEmpty(field.TargetField))
                     {
                         sourcecolNames[i] = field.SourceField;
                         bluecolNames[i] = field.TargetField;

@@ -141,15 +141,16 @@ namespace BlueDataPushClient.Extractors
 
                 if (columnNames != null)
                 {
+                    // x is the column's position in the file, whose columns without a name or with a repeated one retrieveColumnNames leaves out
                     int x = 0;
-                    foreach (KeyValuePair<string, string> pair in columnNames)
+                    foreach (string fieldHeader in GetFieldHeaders(_tmpCopyFilePath))
                     {
-                        var workcolstr = pair.Key.Replace(" ", "_").Replace("\"", "");
+                        var workcolstr = fieldHeader.Replace(" ", "_").Replace("\"", "");
                         workcolstr = workcolstr.Replace("@", "_").Replace("'", "_").Replace("-", "_");
 
                         if (AppFields.Contains(workcolstr.ToLower()))
                             workcolstr = workcolstr + "_1";
-                        if (!dt.Columns.Contains(workcolstr))
+                        if (columnNames.ContainsKey(workcolstr) && !dt.Columns.Contains(workcolstr))
                         {
                             indexesToRetrieve.Add(workcolstr, x);
                             dt.Columns.Add(workcolstr);
@@ -174,8 +175,9 @@ namespace BlueDataPushClient.Extractors
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                ApplicationManager.LogWindowServiceEvent(e);
                 return null;
             }
             data.Tables.Add(dt);
@@ -276,15 +278,16 @@ namespace BlueDataPushClient.Extractors
 
             if (columnNames != null)
             {
+                // x is the column's position in the file, whose columns without a name or with a repeated one retrieveColumnNames leaves out
                 int x = 0;
-                foreach (KeyValuePair<string, string> pair in columnNames)
+                foreach (string fieldHeader in GetFieldHeaders(_tmpCopyFilePath))
                 {
-                    var workcolstr = pair.Key.Replace(" ", "_").Replace("\"", "");
+                    var workcolstr = fieldHeader.Replace(" ", "_").Replace("\"", "");
                     workcolstr = workcolstr.Replace("@", "_").Replace("'", "_").Replace("-", "_");
 
                     if (AppFields.Contains(workcolstr.ToLower()))
                         workcolstr = workcolstr + "_1";
-                    if (!dt.Columns.Contains(workcolstr))
+                    if (columnNames.ContainsKey(workcolstr) && !dt.Columns.Contains(workcolstr))
                     {
                         indexesToRetrieve.Add(workcolstr, x);
                         dt.Columns.Add(workcolstr);
@@ -334,7 +337,7 @@ namespace BlueDataPushClient.Extractors
                         return new PushDataResponse { Result = false, HasWarningMessage = false, LogMessage = "CSV File Extractor: data block setting is null" };
                     }
 
-                    string copyPath = ApplicationManager.CopyCSVFileToTempFolder(dsbSettings);
+                    string copyPath = _tmpCopyFilePath = ApplicationManager.CopyCSVFileToTempFolder(dsbSettings);
 
                     if (String.IsNullOrEmpty(copyPath))
                     {
@@ -362,7 +365,7 @@ namespace BlueDataPushClient.Extractors
 
                                     if (AppFields.Contains(workcolstr.ToLower()))
                                         workcolstr = workcolstr + "_1";
-                                    if (!dataTable.Columns.Contains(workcolstr))
+                                    if (!string.IsNullOrEmpty(workcolstr) && !dataTable.Columns.Contains(workcolstr))
                                     {
                                         indexesToRetrieve.Add(workcolstr, x);
                                         dataTable.Columns.Add(workcolstr);
@@ -438,6 +441,8 @@ namespace BlueDataPushClient.Extractors
 
                                             dataTable.Rows.Clear();
                                             remainingdata += maxSmallDataNb;
+                                            if (!hasWarning)
+                                                hasWarning = isError;
                                             if (!hasWarnings || isError)
                                             {
                                                 sbFailedCopies.AppendLine(serviceMessage);
@@ -501,12 +506,25 @@ namespace BlueDataPushClient.Extractors
                 ApplicationManager.LogWindowServiceEvent(e);
                 return dsbSettings.IsRequired ? new PushDataResponse { Result = false, HasWarningMessage = false, LogMessage = "Error. " + e.Message } : new PushDataResponse { Result = true, HasWarningMessage = false, LogMessage = "Error. " + e.Message };
             }
+            finally
+            {
+                // the copy of the file read for this push
+                RemoveTempFile();
+            }
 
             return new PushDataResponse() { Result = serviceResult, HasWarningMessage = hasWarning, LogMessage = sbFailedCopies.ToString() };
         }
         #endregion Public Methods
 
         #region Private Methods
+        private string[] GetFieldHeaders(string filePath)
+        {
+            using (var csv = new CsvReader(GetReader(filePath), true))
+            {
+                return csv.GetFieldHeaders();
+            }
+        }
+
         private StreamReader GetReader(string filePath)
         {
             var td = new TextEncodingDetect();

@@ -37,7 +37,7 @@ namespace BlueDataPushClient.Extractors
                     else
                         connStr = @"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + path + ";Extended Properties=Excel 8.0;";
 
-                    OleDbConnection conn = new OleDbConnection(connStr);
+                    using OleDbConnection conn = new OleDbConnection(connStr);
                     conn.Open();
                     DataTable dt = conn.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
                     String sheetName = dt.Rows[0][dt.Columns[2].ColumnName].ToString();
@@ -51,7 +51,10 @@ namespace BlueDataPushClient.Extractors
                         stringColumnName = stringColumnName.Replace("@", "_").Replace("'", "_").Replace("-", "_");
                         if (AppFields.Contains(stringColumnName.ToLower()))
                             stringColumnName = stringColumnName + "_1";
-                        retColumns.Add(stringColumnName, colu.ColumnName);
+                        if (!retColumns.ContainsKey(stringColumnName))
+                        {
+                            retColumns.Add(stringColumnName, colu.ColumnName);
+                        }
                     }
                 }
 
@@ -75,7 +78,7 @@ namespace BlueDataPushClient.Extractors
                 else
                     connStr = @"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + dsb.DataBlockSettings.ExcelFilePath + ";Extended Properties=Excel 8.0;";
 
-                OleDbConnection conn = new OleDbConnection(connStr);
+                using OleDbConnection conn = new OleDbConnection(connStr);
                 conn.Open();
                 DataTable dt = conn.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
                 String sheetName = dt.Rows[0][dt.Columns[2].ColumnName].ToString();
@@ -117,7 +120,7 @@ namespace BlueDataPushClient.Extractors
                         ";Extended Properties=\"Excel 12.0;\"";
                 else
                     connectionString = @"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + dsb.DataBlockSettings.ExcelFilePath + ";Extended Properties=Excel 8.0;";
-                OleDbConnection conn = new OleDbConnection(connectionString);
+                using OleDbConnection conn = new OleDbConnection(connectionString);
                 conn.Open();
 
                 DataTable dt = conn.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
@@ -142,6 +145,8 @@ namespace BlueDataPushClient.Extractors
             }
             catch (Exception ex)
             {
+                ApplicationManager.LogWindowServiceEvent(ex);
+                return null;
             }
             return ds;
         }
@@ -253,7 +258,7 @@ namespace BlueDataPushClient.Extractors
                     {
                         return new PushDataResponse() { Result = false, HasWarningMessage = false, LogMessage = "Excel File Extractor: data block setting is null" };
                     }
-                    var filePath = ApplicationManager.CopyExcelFileToTempFolder(dsbSettings);
+                    var filePath = _tmpCopyFilePath = ApplicationManager.CopyExcelFileToTempFolder(dsbSettings);
                     if (String.IsNullOrEmpty(filePath))
                     {
                         return new PushDataResponse() { Result = false, HasWarningMessage = false, LogMessage = "Excel File Extractor: failed to copy file" };
@@ -263,10 +268,10 @@ namespace BlueDataPushClient.Extractors
                     {
                         var initialApiKey = apiKey.Clone().ToString();
                         string connStr;
-                        if (dsbSettings.ExcelFilePath.EndsWith(".xlsx"))
-                            connStr = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + dsbSettings.ExcelFilePath + ";Extended Properties=\"Excel 12.0;\"";
+                        if (filePath.EndsWith(".xlsx"))
+                            connStr = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + filePath + ";Extended Properties=\"Excel 12.0;\"";
                         else
-                            connStr = @"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + dsbSettings.ExcelFilePath + ";Extended Properties=Excel 8.0;";
+                            connStr = @"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + filePath + ";Extended Properties=Excel 8.0;";
 
                         using (OleDbConnection connection = new OleDbConnection(connStr))
                         {
@@ -344,6 +349,10 @@ namespace BlueDataPushClient.Extractors
                                             }
                                             dataTableRows.Rows.Clear();
                                             processedCount += maxSmallDataNb;
+                                            if (!warningMessage)
+                                            {
+                                                warningMessage = resultBool;
+                                            }
                                             if (!crit || resultBool)
                                             {
                                                 logMessage.AppendLine(resultString);
@@ -439,6 +448,11 @@ namespace BlueDataPushClient.Extractors
                 {
                     return new PushDataResponse() { Result = true, HasWarningMessage = false, LogMessage = "Failed. " + ex.Message };
                 }
+            }
+            finally
+            {
+                // the copy of the workbook read for this push
+                RemoveTempFile();
             }
             return new PushDataResponse() { Result = result, HasWarningMessage = warningMessage, LogMessage = logMessage.ToString() };
         }

@@ -46,10 +46,21 @@ namespace BlueDataPushClient.Extractors
                     text2 += "_1";
                 }
 
-                dictionary.Add(text2, "\"" + text.TrimStart('"').TrimEnd('"') + "\"");
+                if (!dictionary.ContainsKey(text2))
+                {
+                    dictionary.Add(text2, "\"" + text.TrimStart('"').TrimEnd('"') + "\"");
+                }
             }
 
             return dictionary;
+        }
+
+        /// <summary>
+        /// The position of the column that retrieveColumnNames named after this original name (the first of that name)
+        /// </summary>
+        private static int GetColumnIndex(OdbcDataReader reader, string originalName)
+        {
+            return Enumerable.Range(0, reader.FieldCount).First(i => "\"" + reader.GetName(i).TrimStart('"').TrimEnd('"') + "\"" == originalName);
         }
 
         public override Dictionary<string, string> retrieveColumnNames(DataSourceBlock dsb)
@@ -157,16 +168,13 @@ namespace BlueDataPushClient.Extractors
                                 Dictionary<string, int> dictionary = new Dictionary<string, int>();
                                 new Dictionary<string, string>();
                                 Dictionary<string, string> dictionary2 = retrieveColumnNames(odbcDataReader);
-                                int num2 = 0;
                                 foreach (string key in dictionary2.Keys)
                                 {
                                     if (!dataTable.Columns.Contains(key))
                                     {
-                                        dictionary.Add(key, num2);
+                                        dictionary.Add(key, GetColumnIndex(odbcDataReader, dictionary2[key]));
                                         dataTable.Columns.Add(key);
                                     }
-
-                                    num2++;
                                 }
 
                                 int num3 = 0;
@@ -212,6 +220,11 @@ namespace BlueDataPushClient.Extractors
                                             if (num < num3)
                                             {
                                                 num = num3;
+                                            }
+
+                                            if (!result)
+                                            {
+                                                result = flag;
                                             }
 
                                             result2 = flag2;
@@ -346,7 +359,9 @@ namespace BlueDataPushClient.Extractors
                     odbcCommand.CommandTimeout = BaseExtractor.COMMAND_TIMEOUT;
                     using (OdbcDataReader reader = odbcCommand.ExecuteReader())
                     {
-                        foreach (string column in retrieveColumnNames(reader).Keys)
+                        Dictionary<string, string> columnNames = retrieveColumnNames(reader);
+                        List<int> columnIndexes = columnNames.Values.Select(x => GetColumnIndex(reader, x)).ToList();
+                        foreach (string column in columnNames.Keys)
                         {
                             dataTable.Columns.Add(column);
                         }
@@ -356,7 +371,7 @@ namespace BlueDataPushClient.Extractors
                             DataRow dataRow = dataTable.NewRow();
                             for (int i = 0; i < dataTable.Columns.Count; i++)
                             {
-                                dataRow[i] = reader[i];
+                                dataRow[i] = reader[columnIndexes[i]];
                             }
                             dataTable.Rows.Add(dataRow);
                         }

@@ -585,6 +585,11 @@ namespace BlueDataPushClient.Extractors
 
                                                     nCurrentIterated += maxSmallDataNb;
 
+                                                    if (!isMessageWarning)
+                                                    {
+                                                        isMessageWarning = moreDataAvailable;
+                                                    }
+
                                                     result = moreProcessingAvailable;
                                                     if (!moreProcessingAvailable || moreDataAvailable)
                                                     {

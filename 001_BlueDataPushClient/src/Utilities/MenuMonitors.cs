@@ -44,7 +44,7 @@ namespace BlueDataPushClient.Utilities
     }
 
     /// <summary>
-    /// Data source detail tabs: "GeneralInfo", "datablock", "importHistory"
+    /// Data source detail tabs: "GeneralInfo", "import_export" (the Data Blocks tab), "importHistory"
     /// </summary>
     public class DSDetailSubMenuMonitor : SubMenuMonitor
     {

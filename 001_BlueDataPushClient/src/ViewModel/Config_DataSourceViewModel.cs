@@ -20,6 +20,7 @@ namespace BlueDataPushClient.ViewModel
         List<DataSource> _dataSourceCollection { get; set; }
         BackgroundWorker m_oWorker;
         private bool _launchBlueDataSourceBusyIndicator;
+        private string _editedDataSourceAccessKey;
         private string _webSerConnectionText;
 
         public Config_DataSourceViewModel()
@@ -80,6 +81,7 @@ namespace BlueDataPushClient.ViewModel
             set
             {
                 _bluePushDataAppConfig.BlueDataSourceAccessKey = value;
+                _editedDataSourceAccessKey = value;
                 RaisePropertyChangedEvent("DataSourceAccessKey");
             }
         }
@@ -145,11 +147,13 @@ namespace BlueDataPushClient.ViewModel
             bool bRes1 = false; 
 
             // the settings and data sources as stored now, which other pages may have changed since this page read them,
-            // with what this page changes: which data sources are selected
+            // with what this page changes: the access key when it was edited here, and which data sources are selected
             _bluePushDataAppConfig = BlueDataPushConfigurationManager.Deserialize("BluePushDataAppConfig") as BluePushDataAppConfig;
             if (this._bluePushDataAppConfig != null)
             {
+                _bluePushDataAppConfig.BlueDataSourceAccessKey = _editedDataSourceAccessKey ?? _bluePushDataAppConfig.BlueDataSourceAccessKey;
                 BlueDataPushConfigurationManager.Serialize(_bluePushDataAppConfig);
+                _editedDataSourceAccessKey = null;
             }
             if (DataSourceCollection != null)
             {
@@ -187,7 +191,10 @@ namespace BlueDataPushClient.ViewModel
         private void GetDataSourceListCommand(object obj)
         {
             this.WebSerConnectionText = "Connecting to web service...";
-            m_oWorker.RunWorkerAsync();
+            if (!m_oWorker.IsBusy)
+            {
+                m_oWorker.RunWorkerAsync();
+            }
 
 
         }

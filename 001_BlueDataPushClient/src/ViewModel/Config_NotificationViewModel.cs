@@ -32,6 +32,7 @@ namespace BlueDataPushClient.ViewModel
         private bool _tbBccToEnabled;
         private bool _tbEmailToEnabled;
         private bool _btnTestEmailEnabled;
+        private bool _cbSSLChecked;
         private Visibility _SMTPServerErrorVisibility;
         private Visibility _SMTPServerPortErrorVisibility;
         private Visibility _UsernameErrorVisibility;
@@ -165,14 +166,16 @@ namespace BlueDataPushClient.ViewModel
             }
         }
 
+        /// <summary>
+        /// Whether the SSL box can be changed (with e-mail notification on); cbSSLEnabled is the setting
+        /// </summary>
         public bool cbSSLChecked
         {
-            get { return _blueNotification.SSLEnable; }
+            get { return _cbSSLChecked; }
             set
             {
-                _blueNotification.SSLEnable = value;
+                _cbSSLChecked = value;
                 RaisePropertyChangedEvent("cbSSLChecked");
-                RaisePropertyChangedEvent("cbSSLEnabled");
             }
         }
 
@@ -740,6 +743,7 @@ namespace BlueDataPushClient.ViewModel
                         en.EmailTo = _blueNotification.EmailTo;
                         en.ReplyTo = _blueNotification.ReplyTo;
                         en.SSLEnable = _blueNotification.SSLEnable;
+                        CollapseValidationIcons();
                         if (IsValidNotificationSettings(en))
                         {
                             _blueNotification.ActivateEmailNotification = EmailNotificationON;

@@ -456,9 +456,9 @@ namespace BlueDataPushClient.ViewModel
                 if (string.IsNullOrEmpty(EncryptedConfirmPassord))
                 {//Not valid
                     IsValid = false;
-                    //Show Error on New Password
-                    btnValidationNewPasswordVisibility = Visibility.Visible;
-                    btnValidationNewPasswordToolTip = "Confirm new password.";
+                    //Show Error on Confirm Password
+                    btnValidationConfirmNewPasswordVisibility = Visibility.Visible;
+                    btnValidationConfirmNewPasswordToolTip = "Confirm new password.";
                 }
             }
             else if (EncryptedNewPassord != EncryptedConfirmPassord)

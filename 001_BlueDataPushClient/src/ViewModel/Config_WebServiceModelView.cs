@@ -45,7 +45,7 @@ namespace BlueDataPushClient.ViewModel
                     bpdac.BlueDataPushService.BlueWebServiceAPIKey = string.IsNullOrEmpty(bpdac.BlueDataPushService.BlueWebServiceAPIKey) ? bpdac.BlueDataPushService.BlueWebServiceAPIKey : BlueDPUtilities.Decrypt(bpdac.BlueDataPushService.BlueWebServiceAPIKey);
                 }
             }
-            _blueDataPushService = bpdac.BlueDataPushService;
+            _blueDataPushService = bpdac?.BlueDataPushService;
             ConfigSubMenuMonitor.GetInstance().Tick += new ConfigSubMenuMonitor.MenuChangedHandler(TabChangedEvent);
         }
         #endregion

@@ -24,10 +24,10 @@ namespace BlueDataPushClient.ViewModel
             this.IsSelectable = true;
         }
         public Connection(string dataBlockType, DataSourceConnectionType connectionType) {
+            this.ConnectionType = connectionType;
+            this.Name = ConnectionType.GetEnumDescription();
             if (dataBlockType != null)
             {
-                this.ConnectionType = connectionType;
-                this.Name = ConnectionType.GetEnumDescription();
                 //Check if the combination of dataBlockType and connectionType is allowed
                 this.IsSelectable = FeatureConsultor.IsConnectionTypeSelectable(dataBlockType, connectionType);
             }

@@ -502,7 +502,10 @@ namespace BlueDataPushClient.ViewModel
             LoadBlueDSList(filter!);
 
 
-            AddRemoveDSTextMessage = string.Empty;
+            if (AddRemoveDSTextMessage == "Please wait...")
+            {
+                AddRemoveDSTextMessage = string.Empty;
+            }
         }
 
         /// <summary>
@@ -668,16 +671,25 @@ namespace BlueDataPushClient.ViewModel
                 BluePushDataAppConfig blueConfig = ApplicationManager.GetBluePushDataAppConfig();
                 if ((!syncBlueDataSourceCalled) || (blueConfig != null && blueConfig.BlueDataPushService != null && blueConfig.BlueDataPushService.IsWebServiceURLModified == true))
                 {
-                    blueConfig.BlueDataPushService.IsWebServiceURLModified = false;
-                    BlueDataPushConfigurationManager.Serialize(blueConfig.BlueDataPushService);
+                    blueConfig?.BlueDataPushService?.IsWebServiceURLModified = false;
+                    BlueDataPushConfigurationManager.Serialize(blueConfig?.BlueDataPushService);
                     SyncLocalDSListWithBlueDSList();
                     syncBlueDataSourceCalled = true;
                 }
 
-                // Load local DataSources Asynchronously
-                m_oWorker.RunWorkerAsync();
+                // Load local DataSources Asynchronously, once an add or remove still running has ended
+                if (m_oWorker.IsBusy)
+                {
+                    _isLoadPending = true;
+                }
+                else
+                {
+                    m_oWorker.RunWorkerAsync();
+                }
             }
         }
+
+        private bool _isLoadPending = false;
 
         private bool syncBlueDataSourceCalled = false;
 
@@ -943,7 +955,7 @@ namespace BlueDataPushClient.ViewModel
                     {
                         DataSource? ds = item as DataSource;
 
-                        if (ds.DataSourceName.ToLower() == selectedItem.ToLower())
+                        if (ds != null && ds.DataSourceName.ToLower() == selectedItem?.ToLower())
                         {
                             AddDataSourceItem(ds);
                             ApplicationManager.SynchronizeDataSourceToBlueWebService(ds);
@@ -967,6 +979,16 @@ namespace BlueDataPushClient.ViewModel
 
         private void m_oWorker_RunWorkerCompleted(object? sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                ApplicationManager.LogApplicationEvent(e.Error);
+                AddRemoveDSTextMessage = e.Error.Message;
+            }
+            if (_isLoadPending)
+            {
+                _isLoadPending = false;
+                m_oWorker.RunWorkerAsync();
+            }
         }
 
         #endregion

@@ -215,7 +215,13 @@ namespace BlueDataPushClient.ViewModel
             DateTime readStart = DateTime.Now;
             Dictionary<string, string> columns = ExtractorFactory.GetExtractor(settings.ConnectionType.ToString())
                 .retrieveColumnNames(new DataSourceBlock { DataBlockSettings = settings, ConnectionType = settings.ConnectionType, Multi_DataBlocks = dataSource.DataBlock.Multi_DataBlocks });
-            dataSource.GetSchemaByBlockName(settings.DataBlockName).Schema = mappings;
+            MultiDataBlockSchema schema = dataSource.GetSchemaByBlockName(settings.DataBlockName);
+            if (schema == null)
+            {
+                schema = new MultiDataBlockSchema { DataBlockName = settings.DataBlockName };
+                dataSource.MultiDataBlockSchema.Add(schema);
+            }
+            schema.Schema = mappings;
             settings.IsValidDataBlock = columns.Count > 0 && mappings.Any(x => !string.IsNullOrEmpty(x.SourceField))
                                         && mappings.All(x => string.IsNullOrEmpty(x.SourceField) || columns.ContainsKey(x.SourceField));
             settings.ValidationStatus = settings.IsValidDataBlock ? ValidationStatus.Validated : ValidationStatus.Not_Validated;

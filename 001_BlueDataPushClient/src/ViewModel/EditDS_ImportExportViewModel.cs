@@ -104,7 +104,7 @@ namespace BlueDataPushClient.ViewModel
             ReplaceExistingBlueRoles = false;
             ReplaceExistingDSAccessKey = false;
             ReplaceExistingLangPreferences = false;
-            if (currentDS.DataSourceType != DatasourceType.CsvFile)
+            if (currentDS?.DataSourceType != DatasourceType.CsvFile)
             {
                 IsEnabledReplaceExistingBlueRoles = false;
                 IsEnabledReplaceExistingDSAccessKey = false;
@@ -157,7 +157,7 @@ namespace BlueDataPushClient.ViewModel
                 EnableSchduleGB = false;
                 ApplicationManager.AddGrowlNotification(title, message, GrowlNotificationType.WARNING);
             }
-            if (!this.currentDS.IsValidDataBlockSettings)
+            if (this.currentDS?.IsValidDataBlockSettings != true)
             {
                 string title = "Warning!";
                 string message = "The data block field mappings are not validated. Please verify the data fields mapping.";

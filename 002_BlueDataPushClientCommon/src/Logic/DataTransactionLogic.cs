@@ -74,11 +74,11 @@ namespace BlueDataPushClient.Common.Logic
         {
             using (var db = new DatasyncContext())
             {              
-                DataTransaction data = db.Transactions.Where(x => x.DatasourceId == datasourceId).FirstOrDefault();
+                var data = db.Transactions.Where(x => x.DatasourceId == datasourceId).ToList();
 
-                if (data != null)
+                if (data.Count > 0)
                 {
-                    db.Transactions.Remove(data);
+                    db.Transactions.RemoveRange(data);
                     db.SaveChanges();
                 }
             }

@@ -154,9 +154,10 @@ namespace BlueDataPushClient.Model.Config
                 CreateBluePushDataConfigFiles(importLogFilePath + configFile, configFile);
                 xmlSerial = new XmlSerializer(typeof(BlueDataPushImportHistoryLog));
 
-                FileStream fs = new FileStream(importLogFilePath + configFile, FileMode.Open, FileAccess.Read);
-                appConfig = xmlSerial.Deserialize(fs);
-                fs.Close();
+                using (FileStream fs = new FileStream(importLogFilePath + configFile, FileMode.Open, FileAccess.Read))
+                {
+                    appConfig = xmlSerial.Deserialize(fs);
+                }
             }
             else
             {
