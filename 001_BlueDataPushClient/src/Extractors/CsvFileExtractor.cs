@@ -141,26 +141,12 @@ namespace BlueDataPushClient.Extractors
 
                 if (columnNames != null)
                 {
-                    // x is the column's position in the file, whose columns without a name or with a repeated one retrieveColumnNames leaves out
-                    int x = 0;
-                    foreach (string fieldHeader in GetFieldHeaders(_tmpCopyFilePath))
-                    {
-                        var workcolstr = fieldHeader.Replace(" ", "_").Replace("\"", "");
-                        workcolstr = workcolstr.Replace("@", "_").Replace("'", "_").Replace("-", "_");
-
-                        if (AppFields.Contains(workcolstr.ToLower()))
-                            workcolstr = workcolstr + "_1";
-                        if (columnNames.ContainsKey(workcolstr) && !dt.Columns.Contains(workcolstr))
-                        {
-                            indexesToRetrieve.Add(workcolstr, x);
-                            dt.Columns.Add(workcolstr);
-                        }
-                        x++;
-                    }
                     using (var reader = GetReader(_tmpCopyFilePath))
                     {
                         using (var csv = new CsvReader(reader, true))
                         {
+                            RetrieveFieldIntoDataTable(csv, columnNames, dt, indexesToRetrieve);
+
                             csv.MissingFieldAction = MissingFieldAction.ReplaceByEmpty; //This replaces null field interpretations by string.empty
                             while (csv.ReadNextRecord())
                             {
@@ -278,27 +264,12 @@ namespace BlueDataPushClient.Extractors
 
             if (columnNames != null)
             {
-                // x is the column's position in the file, whose columns without a name or with a repeated one retrieveColumnNames leaves out
-                int x = 0;
-                foreach (string fieldHeader in GetFieldHeaders(_tmpCopyFilePath))
-                {
-                    var workcolstr = fieldHeader.Replace(" ", "_").Replace("\"", "");
-                    workcolstr = workcolstr.Replace("@", "_").Replace("'", "_").Replace("-", "_");
-
-                    if (AppFields.Contains(workcolstr.ToLower()))
-                        workcolstr = workcolstr + "_1";
-                    if (columnNames.ContainsKey(workcolstr) && !dt.Columns.Contains(workcolstr))
-                    {
-                        indexesToRetrieve.Add(workcolstr, x);
-                        dt.Columns.Add(workcolstr);
-                    }
-                    x++;
-                }
-
                 using (var reader = this.GetReader(_tmpCopyFilePath))
                 {
                     using (var csv = new CsvReader(reader, true))
                     {
+                        RetrieveFieldIntoDataTable(csv, columnNames, dt, indexesToRetrieve);
+
                         csv.MissingFieldAction = MissingFieldAction.ReplaceByEmpty; //This replaces null field interpretations by string.empty
 
                         while (csv.ReadNextRecord())
@@ -517,11 +488,26 @@ namespace BlueDataPushClient.Extractors
         #endregion Public Methods
 
         #region Private Methods
-        private string[] GetFieldHeaders(string filePath)
+        /// <summary>
+        /// Adds to dt the file's columns that columnNames holds, with their positions in the file; columns without a name
+        /// or with a repeated one, which retrieveColumnNames leaves out, keep their place
+        /// </summary>
+        private void RetrieveFieldIntoDataTable(CsvReader csv, Dictionary<string, string> columnNames, DataTable dt, Dictionary<string, int> indexesToRetrieve)
         {
-            using (var csv = new CsvReader(GetReader(filePath), true))
+            int x = 0;
+            foreach (string fieldHeader in csv.GetFieldHeaders())
             {
-                return csv.GetFieldHeaders();
+                var workcolstr = fieldHeader.Replace(" ", "_").Replace("\"", "");
+                workcolstr = workcolstr.Replace("@", "_").Replace("'", "_").Replace("-", "_");
+
+                if (AppFields.Contains(workcolstr.ToLower()))
+                    workcolstr = workcolstr + "_1";
+                if (columnNames.ContainsKey(workcolstr) && !dt.Columns.Contains(workcolstr))
+                {
+                    indexesToRetrieve.Add(workcolstr, x);
+                    dt.Columns.Add(workcolstr);
+                }
+                x++;
             }
         }
 
