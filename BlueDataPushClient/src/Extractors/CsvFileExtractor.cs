@@ -344,8 +344,8 @@ namespace BlueDataPushClient.Extractors
                                     x++;
                                 }
 
-                                var remainingdata = 0;
-                                string tmpPath = apiKey.Clone().ToString();
+                                var processedCount = 0;
+                                string originalApiKey = apiKey.Clone().ToString();
                                 DataTransactionLogic.AddOrUpdateDataTransaction(transactionId, datasourceId, progressStart, string.Empty);
                                 if (dataCount == 0)
                                 {
@@ -353,23 +353,23 @@ namespace BlueDataPushClient.Extractors
                                     var currTransaction = DataTransactionLogic.GetCurrentDataTransaction(datasourceId);
                                     if (currTransaction == null || currTransaction.GetProgressStatus != Common.Enums.TransactionProgressStatus.Canceled)
                                     {
-                                        bool isError;
+                                        bool hasWarningMessage;
                                         string serviceMessage;
-                                        bool hasWarnings;
+                                        bool success;
                                         if (doesNetTcpWork)
                                         {
                                             MemoryStream memStream = MapNetTCPDataFromClientToBlue(mdbSchema, dataTable, out bcolNames);
-                                            serviceClient.PushStreamDataV2(apiKey, bcolNames, dsbSettings.DataBlockName, transactionId, memStream, out isError, out serviceMessage, out hasWarnings);
+                                            serviceClient.PushStreamDataV2(apiKey, bcolNames, dsbSettings.DataBlockName, transactionId, memStream, out hasWarningMessage, out serviceMessage, out success);
                                         }
                                         else
                                         {
                                             IDataRow[] dataRows = MapDataFromClientToBlue(mdbSchema, dataTable, out bcolNames);
-                                            serviceClient.PushObjectDataV2(apiKey, bcolNames, dsbSettings.DataBlockName, transactionId, dataRows, out isError, out serviceMessage, out hasWarnings);
+                                            serviceClient.PushObjectDataV2(apiKey, bcolNames, dsbSettings.DataBlockName, transactionId, dataRows, out hasWarningMessage, out serviceMessage, out success);
                                         }
 
                                         if (!hasWarning)
-                                            hasWarning = isError;
-                                        serviceResult = hasWarnings;
+                                            hasWarning = hasWarningMessage;
+                                        serviceResult = success;
                                         if (!serviceResult || hasWarning)
                                         {
                                             sbFailedCopies.AppendLine(serviceMessage);
@@ -394,30 +394,30 @@ namespace BlueDataPushClient.Extractors
                                             var currTransaction = DataTransactionLogic.GetCurrentDataTransaction(datasourceId);
                                             if (currTransaction != null && currTransaction.GetProgressStatus == Common.Enums.TransactionProgressStatus.Canceled)
                                                 break;
-                                            DataTransactionLogic.AddOrUpdateDataTransaction(transactionId, datasourceId, (progressStart + ((progressEnd - progressStart) * (remainingdata)) / dataCount), string.Empty);
-                                            apiKey = tmpPath;
-                                            bool isError;
+                                            DataTransactionLogic.AddOrUpdateDataTransaction(transactionId, datasourceId, (progressStart + ((progressEnd - progressStart) * (processedCount)) / dataCount), string.Empty);
+                                            apiKey = originalApiKey;
+                                            bool hasWarningMessage;
                                             string serviceMessage;
-                                            bool hasWarnings;
+                                            bool success;
                                             if (doesNetTcpWork)
                                             {
                                                 MemoryStream memStream = MapNetTCPDataFromClientToBlue(mdbSchema, dataTable, out bcolNames);
-                                                serviceClient.PushStreamDataV2(apiKey, bcolNames, dsbSettings.DataBlockName, transactionId, memStream, out isError, out serviceMessage, out hasWarnings);
+                                                serviceClient.PushStreamDataV2(apiKey, bcolNames, dsbSettings.DataBlockName, transactionId, memStream, out hasWarningMessage, out serviceMessage, out success);
                                             }
                                             else
                                             {
                                                 IDataRow[] dataRows = MapDataFromClientToBlue(mdbSchema, dataTable, out bcolNames);
-                                                serviceClient.PushObjectDataV2(apiKey, bcolNames, dsbSettings.DataBlockName, transactionId, dataRows, out isError, out serviceMessage, out hasWarnings);
+                                                serviceClient.PushObjectDataV2(apiKey, bcolNames, dsbSettings.DataBlockName, transactionId, dataRows, out hasWarningMessage, out serviceMessage, out success);
                                             }
 
                                             dataTable.Rows.Clear();
-                                            remainingdata += maxSmallDataNb;
+                                            processedCount += maxSmallDataNb;
                                             if (!hasWarning)
-                                                hasWarning = isError;
-                                            if (!hasWarnings || isError)
+                                                hasWarning = hasWarningMessage;
+                                            if (!success || hasWarningMessage)
                                             {
                                                 sbFailedCopies.AppendLine(serviceMessage);
-                                                if (!hasWarnings)
+                                                if (!success)
                                                 {
                                                     serviceResult = false;
                                                     break;
@@ -435,25 +435,25 @@ namespace BlueDataPushClient.Extractors
                                     var currTransaction = DataTransactionLogic.GetCurrentDataTransaction(datasourceId);
                                     if (currTransaction == null || currTransaction.GetProgressStatus != Common.Enums.TransactionProgressStatus.Canceled)
                                     {
-                                        apiKey = tmpPath;
-                                        bool isError;
+                                        apiKey = originalApiKey;
+                                        bool hasWarningMessage;
                                         string serviceMessage;
-                                        bool hasWarnings;
+                                        bool success;
                                         if (doesNetTcpWork)
                                         {
                                             MemoryStream memStream = MapNetTCPDataFromClientToBlue(mdbSchema, dataTable, out bcolNames);
-                                            serviceClient.PushStreamDataV2(apiKey, bcolNames, dsbSettings.DataBlockName, transactionId, memStream, out isError, out serviceMessage, out hasWarnings);
+                                            serviceClient.PushStreamDataV2(apiKey, bcolNames, dsbSettings.DataBlockName, transactionId, memStream, out hasWarningMessage, out serviceMessage, out success);
                                         }
                                         else
                                         {
                                             IDataRow[] dataRows = MapDataFromClientToBlue(mdbSchema, dataTable, out bcolNames);
-                                            serviceClient.PushObjectDataV2(apiKey, bcolNames, dsbSettings.DataBlockName, transactionId, dataRows, out isError, out serviceMessage, out hasWarnings);
+                                            serviceClient.PushObjectDataV2(apiKey, bcolNames, dsbSettings.DataBlockName, transactionId, dataRows, out hasWarningMessage, out serviceMessage, out success);
                                         }
 
                                         if (!hasWarning)
-                                            hasWarning = isError;
-                                        serviceResult = hasWarnings;
-                                        if (!hasWarnings || isError)
+                                            hasWarning = hasWarningMessage;
+                                        serviceResult = success;
+                                        if (!success || hasWarningMessage)
                                         {
                                             sbFailedCopies.AppendLine(serviceMessage);
                                         }

@@ -334,29 +334,29 @@ namespace BlueDataPushClient.Extractors
                                             }
                                             DataTransactionLogic.AddOrUpdateDataTransaction(transactionId, datasourceId, progressStart + (progressEnd - progressStart) * processedCount / dataCount, String.Empty);
                                             apiKey = initialApiKey;
-                                            string[] colTypes;
-                                            string resultString;
-                                            bool resultBool, crit;
+                                            string[] columns;
+                                            string serviceMessage;
+                                            bool hasWarningMessage, success;
                                             if (doesNetTcpWork)
                                             {
-                                                var dataStream = MapNetTCPDataFromClientToBlue(mdbSchema, dataTableRows, out colTypes);
-                                                serviceClient.PushStreamDataV2(apiKey, colTypes, dsbSettings.DataBlockName, transactionId, dataStream, out resultBool, out resultString, out crit);
+                                                var dataStream = MapNetTCPDataFromClientToBlue(mdbSchema, dataTableRows, out columns);
+                                                serviceClient.PushStreamDataV2(apiKey, columns, dsbSettings.DataBlockName, transactionId, dataStream, out hasWarningMessage, out serviceMessage, out success);
                                             }
                                             else
                                             {
-                                                var dataToSend = MapDataFromClientToBlue(mdbSchema, dataTableRows, out colTypes);
-                                                serviceClient.PushObjectDataV2(apiKey, colTypes, dsbSettings.DataBlockName, transactionId, dataToSend, out resultBool, out resultString, out crit);
+                                                var dataToSend = MapDataFromClientToBlue(mdbSchema, dataTableRows, out columns);
+                                                serviceClient.PushObjectDataV2(apiKey, columns, dsbSettings.DataBlockName, transactionId, dataToSend, out hasWarningMessage, out serviceMessage, out success);
                                             }
                                             dataTableRows.Rows.Clear();
                                             processedCount += maxSmallDataNb;
                                             if (!warningMessage)
                                             {
-                                                warningMessage = resultBool;
+                                                warningMessage = hasWarningMessage;
                                             }
-                                            if (!crit || resultBool)
+                                            if (!success || hasWarningMessage)
                                             {
-                                                logMessage.AppendLine(resultString);
-                                                if (!crit)
+                                                logMessage.AppendLine(serviceMessage);
+                                                if (!success)
                                                 {
                                                     result = false;
                                                     break;
@@ -371,27 +371,27 @@ namespace BlueDataPushClient.Extractors
                                         if (transaction?.GetProgressStatus != Common.Enums.TransactionProgressStatus.Canceled)
                                         {
                                             apiKey = initialApiKey;
-                                            string[] colTypes;
-                                            string resultString;
-                                            bool resultBool, crit;
+                                            string[] columns;
+                                            string serviceMessage;
+                                            bool hasWarningMessage, success;
                                             if (doesNetTcpWork)
                                             {
-                                                var dataStream = MapNetTCPDataFromClientToBlue(mdbSchema, dataTableRows, out colTypes);
-                                                serviceClient.PushStreamDataV2(apiKey, colTypes, dsbSettings.DataBlockName, transactionId, dataStream, out resultBool, out resultString, out crit);
+                                                var dataStream = MapNetTCPDataFromClientToBlue(mdbSchema, dataTableRows, out columns);
+                                                serviceClient.PushStreamDataV2(apiKey, columns, dsbSettings.DataBlockName, transactionId, dataStream, out hasWarningMessage, out serviceMessage, out success);
                                             }
                                             else
                                             {
-                                                var dataToSend = MapDataFromClientToBlue(mdbSchema, dataTableRows, out colTypes);
-                                                serviceClient.PushObjectDataV2(apiKey, colTypes, dsbSettings.DataBlockName, transactionId, dataToSend, out resultBool, out resultString, out crit);
+                                                var dataToSend = MapDataFromClientToBlue(mdbSchema, dataTableRows, out columns);
+                                                serviceClient.PushObjectDataV2(apiKey, columns, dsbSettings.DataBlockName, transactionId, dataToSend, out hasWarningMessage, out serviceMessage, out success);
                                             }
                                             if (!warningMessage)
                                             {
-                                                warningMessage = resultBool;
+                                                warningMessage = hasWarningMessage;
                                             }
-                                            result = crit;
-                                            if (!crit || resultBool)
+                                            result = success;
+                                            if (!success || hasWarningMessage)
                                             {
-                                                logMessage.AppendLine(resultString);
+                                                logMessage.AppendLine(serviceMessage);
                                             }
                                         }
                                         dataTableRows.Rows.Clear();
@@ -402,27 +402,27 @@ namespace BlueDataPushClient.Extractors
                                     var transaction = DataTransactionLogic.GetCurrentDataTransaction(datasourceId);
                                     if (transaction?.GetProgressStatus != Common.Enums.TransactionProgressStatus.Canceled)
                                     {
-                                        string[] colTypes;
-                                        string resultString;
-                                        bool resultBool, crit;
+                                        string[] columns;
+                                        string serviceMessage;
+                                        bool hasWarningMessage, success;
                                         if (doesNetTcpWork)
                                         {
-                                            var dataStream = MapNetTCPDataFromClientToBlue(mdbSchema, dataTableRows, out colTypes);
-                                            serviceClient.PushStreamDataV2(apiKey, colTypes, dsbSettings.DataBlockName, transactionId, dataStream, out resultBool, out resultString, out crit);
+                                            var dataStream = MapNetTCPDataFromClientToBlue(mdbSchema, dataTableRows, out columns);
+                                            serviceClient.PushStreamDataV2(apiKey, columns, dsbSettings.DataBlockName, transactionId, dataStream, out hasWarningMessage, out serviceMessage, out success);
                                         }
                                         else
                                         {
-                                            var dataToSend = MapDataFromClientToBlue(mdbSchema, dataTableRows, out colTypes);
-                                            serviceClient.PushObjectDataV2(apiKey, colTypes, dsbSettings.DataBlockName, transactionId, dataToSend, out resultBool, out resultString, out crit);
+                                            var dataToSend = MapDataFromClientToBlue(mdbSchema, dataTableRows, out columns);
+                                            serviceClient.PushObjectDataV2(apiKey, columns, dsbSettings.DataBlockName, transactionId, dataToSend, out hasWarningMessage, out serviceMessage, out success);
                                         }
                                         if (!warningMessage)
                                         {
-                                            warningMessage = resultBool;
+                                            warningMessage = hasWarningMessage;
                                         }
-                                        result = crit;
-                                        if (!crit || resultBool)
+                                        result = success;
+                                        if (!success || hasWarningMessage)
                                         {
-                                            logMessage.AppendLine(resultString);
+                                            logMessage.AppendLine(serviceMessage);
                                         }
                                     }
                                 }

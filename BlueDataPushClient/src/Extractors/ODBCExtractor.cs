@@ -35,24 +35,24 @@ namespace BlueDataPushClient.Extractors
 
         private Dictionary<string, string> retrieveColumnNames(OdbcDataReader reader)
         {
-            Dictionary<string, string> dictionary = new Dictionary<string, string>();
+            Dictionary<string, string> columnNames = new Dictionary<string, string>();
             for (int i = 0; i < reader.FieldCount; i++)
             {
-                string text = reader.GetName(i);
-                string text2 = text.Replace(" ", "_").Replace("\"", string.Empty);
-                text2 = text2.Replace("@", "_").Replace("'", "_").Replace("-", "_");
-                if (BaseExtractor.AppFields.Contains(text2.ToLower()))
+                string name = reader.GetName(i);
+                string columnName = name.Replace(" ", "_").Replace("\"", string.Empty);
+                columnName = columnName.Replace("@", "_").Replace("'", "_").Replace("-", "_");
+                if (BaseExtractor.AppFields.Contains(columnName.ToLower()))
                 {
-                    text2 += "_1";
+                    columnName += "_1";
                 }
 
-                if (!dictionary.ContainsKey(text2))
+                if (!columnNames.ContainsKey(columnName))
                 {
-                    dictionary.Add(text2, "\"" + text.TrimStart('"').TrimEnd('"') + "\"");
+                    columnNames.Add(columnName, "\"" + name.TrimStart('"').TrimEnd('"') + "\"");
                 }
             }
 
-            return dictionary;
+            return columnNames;
         }
 
         /// <summary>
@@ -65,22 +65,22 @@ namespace BlueDataPushClient.Extractors
 
         public override Dictionary<string, string> retrieveColumnNames(DataSourceBlock dsb)
         {
-            Dictionary<string, string> dictionary = new Dictionary<string, string>();
+            Dictionary<string, string> columnNames = new Dictionary<string, string>();
             try
             {
-                string oDBCDSN = dsb.DataBlockSettings.ODBCDSN;
-                string oDBCQuery = dsb.DataBlockSettings.ODBCQuery;
-                string oDBCUsername = dsb.DataBlockSettings.ODBCUsername;
-                string oDBCPassword = dsb.DataBlockSettings.ODBCPassword;
-                using (OdbcConnection odbcConnection = new OdbcConnection(AddUidAndPasswordToDSN(oDBCDSN, oDBCUsername, oDBCPassword)))
+                string dsn = dsb.DataBlockSettings.ODBCDSN;
+                string query = dsb.DataBlockSettings.ODBCQuery;
+                string username = dsb.DataBlockSettings.ODBCUsername;
+                string password = dsb.DataBlockSettings.ODBCPassword;
+                using (OdbcConnection odbcConnection = new OdbcConnection(AddUidAndPasswordToDSN(dsn, username, password)))
                 {
                     odbcConnection.Open();
-                    using (OdbcCommand odbcCommand = new OdbcCommand(oDBCQuery, odbcConnection))
+                    using (OdbcCommand odbcCommand = new OdbcCommand(query, odbcConnection))
                     {
                         odbcCommand.CommandTimeout = BaseExtractor.COMMAND_TIMEOUT;
                         using (OdbcDataReader reader = odbcCommand.ExecuteReader())
                         {
-                            dictionary = retrieveColumnNames(reader);
+                            columnNames = retrieveColumnNames(reader);
                             reader.Close();
                         }
                     }
@@ -93,7 +93,7 @@ namespace BlueDataPushClient.Extractors
                 ApplicationManager.LogApplicationEvent(ex);
             }
 
-            return dictionary;
+            return columnNames;
         }
 
         private bool IsConnectionValid(string dsn, string query)
@@ -123,21 +123,21 @@ namespace BlueDataPushClient.Extractors
 
         public bool IsConnectionValid(DataBlockSettings settings)
         {
-            string oDBCDSN = settings.ODBCDSN;
-            string oDBCQuery = settings.ODBCQuery;
-            string oDBCUsername = settings.ODBCUsername;
-            string oDBCPassword = settings.ODBCPassword;
-            oDBCDSN = AddUidAndPasswordToDSN(oDBCDSN, oDBCUsername, oDBCPassword);
-            return IsConnectionValid(oDBCDSN, oDBCQuery);
+            string dsn = settings.ODBCDSN;
+            string query = settings.ODBCQuery;
+            string username = settings.ODBCUsername;
+            string password = settings.ODBCPassword;
+            dsn = AddUidAndPasswordToDSN(dsn, username, password);
+            return IsConnectionValid(dsn, query);
         }
 
         public override PushDataResponse SendDataToBlueWebService(DataBlockSettings dsbSettings, MultiDataBlockSchema mdbSchema, BlueWebServiceClient serviceClient, int maxSmallDataNb, string datasourceId, string apiKey, long transactionId, bool abortIfEmpty, bool doesNetTcpWork, bool importRegistered, bool isLastDataBlock, int progressStart, int progressEnd)
         {
-            StringBuilder stringBuilder = new StringBuilder();
+            StringBuilder logMessage = new StringBuilder();
+            bool hasWarning = false;
             bool result = false;
-            bool result2 = false;
-            int num = maxSmallDataNb * 10;
-            string text = apiKey.Clone().ToString();
+            int expectedRowCount = maxSmallDataNb * 10;
+            string originalApiKey = apiKey.Clone().ToString();
             try
             {
                 if (importRegistered)
@@ -152,39 +152,38 @@ namespace BlueDataPushClient.Extractors
                         };
                     }
 
-                    string oDBCDSN = dsbSettings.ODBCDSN;
-                    string oDBCQuery = dsbSettings.ODBCQuery;
-                    string oDBCUsername = dsbSettings.ODBCUsername;
-                    string oDBCPassword = dsbSettings.ODBCPassword;
-                    using (OdbcConnection odbcConnection = new OdbcConnection(AddUidAndPasswordToDSN(oDBCDSN, oDBCUsername, oDBCPassword)))
+                    string dsn = dsbSettings.ODBCDSN;
+                    string query = dsbSettings.ODBCQuery;
+                    string username = dsbSettings.ODBCUsername;
+                    string password = dsbSettings.ODBCPassword;
+                    using (OdbcConnection odbcConnection = new OdbcConnection(AddUidAndPasswordToDSN(dsn, username, password)))
                     {
                         odbcConnection.Open();
-                        using (OdbcCommand odbcCommand = new OdbcCommand(oDBCQuery, odbcConnection))
+                        using (OdbcCommand odbcCommand = new OdbcCommand(query, odbcConnection))
                         {
                             odbcCommand.CommandTimeout = BaseExtractor.COMMAND_TIMEOUT;
                             using (OdbcDataReader odbcDataReader = odbcCommand.ExecuteReader())
                             {
                                 DataTable dataTable = new DataTable();
-                                Dictionary<string, int> dictionary = new Dictionary<string, int>();
-                                new Dictionary<string, string>();
-                                Dictionary<string, string> dictionary2 = retrieveColumnNames(odbcDataReader);
-                                foreach (string key in dictionary2.Keys)
+                                Dictionary<string, int> indexesToRetrieve = new Dictionary<string, int>();
+                                Dictionary<string, string> columnNames = retrieveColumnNames(odbcDataReader);
+                                foreach (string key in columnNames.Keys)
                                 {
                                     if (!dataTable.Columns.Contains(key))
                                     {
-                                        dictionary.Add(key, GetColumnIndex(odbcDataReader, dictionary2[key]));
+                                        indexesToRetrieve.Add(key, GetColumnIndex(odbcDataReader, columnNames[key]));
                                         dataTable.Columns.Add(key);
                                     }
                                 }
 
-                                int num3 = 0;
+                                int processedCount = 0;
                                 DataTransactionLogic.AddOrUpdateDataTransaction(transactionId, datasourceId, progressStart, string.Empty, false);
                                 if (odbcDataReader.HasRows)
                                 {
                                     while (odbcDataReader.Read())
                                     {
                                         DataRow dataRow = dataTable.NewRow();
-                                        foreach (KeyValuePair<string, int> item in dictionary)
+                                        foreach (KeyValuePair<string, int> item in indexesToRetrieve)
                                         {
                                             dataRow[item.Key] = odbcDataReader[item.Value];
                                         }
@@ -199,39 +198,39 @@ namespace BlueDataPushClient.Extractors
                                             }
 
                                             string[] userAttributeList;
-                                            string empty = string.Empty;
-                                            DataTransactionLogic.AddOrUpdateDataTransaction(transactionId, datasourceId, progressStart + ((progressEnd - progressStart) * num3 / num), string.Empty, false);
-                                            apiKey = text;
-                                            bool flag = false;
-                                            bool flag2 = false;
+                                            string serviceMessage = string.Empty;
+                                            DataTransactionLogic.AddOrUpdateDataTransaction(transactionId, datasourceId, progressStart + ((progressEnd - progressStart) * processedCount / expectedRowCount), string.Empty, false);
+                                            apiKey = originalApiKey;
+                                            bool hasWarningMessage = false;
+                                            bool success = false;
                                             if (doesNetTcpWork)
                                             {
                                                 MemoryStream dataTableStream = MapNetTCPDataFromClientToBlue(mdbSchema, dataTable, out userAttributeList);
-                                                serviceClient.PushStreamDataV2(apiKey, userAttributeList, dsbSettings.DataBlockName, transactionId, dataTableStream, out flag, out empty, out flag2);
+                                                serviceClient.PushStreamDataV2(apiKey, userAttributeList, dsbSettings.DataBlockName, transactionId, dataTableStream, out hasWarningMessage, out serviceMessage, out success);
                                             }
                                             else
                                             {
                                                 IDataRow[] objectForWS = MapDataFromClientToBlue(mdbSchema, dataTable, out userAttributeList);
-                                                serviceClient.PushObjectDataV2(apiKey, userAttributeList, dsbSettings.DataBlockName, transactionId, objectForWS, out flag, out empty, out flag2);
+                                                serviceClient.PushObjectDataV2(apiKey, userAttributeList, dsbSettings.DataBlockName, transactionId, objectForWS, out hasWarningMessage, out serviceMessage, out success);
                                             }
 
                                             dataTable.Rows.Clear();
-                                            num3 += maxSmallDataNb;
-                                            if (num < num3)
+                                            processedCount += maxSmallDataNb;
+                                            if (expectedRowCount < processedCount)
                                             {
-                                                num = num3;
+                                                expectedRowCount = processedCount;
                                             }
 
-                                            if (!result)
+                                            if (!hasWarning)
                                             {
-                                                result = flag;
+                                                hasWarning = hasWarningMessage;
                                             }
 
-                                            result2 = flag2;
-                                            if (!flag2 || flag)
+                                            result = success;
+                                            if (!success || hasWarningMessage)
                                             {
-                                                stringBuilder.AppendLine(empty);
-                                                if (!flag2)
+                                                logMessage.AppendLine(serviceMessage);
+                                                if (!success)
                                                 {
                                                     break;
                                                 }
@@ -241,34 +240,34 @@ namespace BlueDataPushClient.Extractors
 
                                     if (dataTable.Rows.Count != 0)
                                     {
-                                        DataTransaction currentDataTransaction2 = DataTransactionLogic.GetCurrentDataTransaction(datasourceId);
-                                        if ((currentDataTransaction2 == null) || currentDataTransaction2.GetProgressStatus != Common.Enums.TransactionProgressStatus.Canceled)
+                                        DataTransaction currentDataTransaction = DataTransactionLogic.GetCurrentDataTransaction(datasourceId);
+                                        if ((currentDataTransaction == null) || currentDataTransaction.GetProgressStatus != Common.Enums.TransactionProgressStatus.Canceled)
                                         {
-                                            apiKey = text;
+                                            apiKey = originalApiKey;
                                             string[] userAttributeList;
-                                            string text2;
-                                            bool flag3;
-                                            bool flag4;
+                                            string serviceMessage;
+                                            bool hasWarningMessage;
+                                            bool success;
                                             if (doesNetTcpWork)
                                             {
-                                                MemoryStream dataTableStream2 = MapNetTCPDataFromClientToBlue(mdbSchema, dataTable, out userAttributeList);
-                                                serviceClient.PushStreamDataV2(apiKey, userAttributeList, dsbSettings.DataBlockName, transactionId, dataTableStream2, out flag3, out text2, out flag4);
+                                                MemoryStream dataTableStream = MapNetTCPDataFromClientToBlue(mdbSchema, dataTable, out userAttributeList);
+                                                serviceClient.PushStreamDataV2(apiKey, userAttributeList, dsbSettings.DataBlockName, transactionId, dataTableStream, out hasWarningMessage, out serviceMessage, out success);
                                             }
                                             else
                                             {
-                                                IDataRow[] objectForWS2 = this.MapDataFromClientToBlue(mdbSchema, dataTable, out userAttributeList);
-                                                serviceClient.PushObjectDataV2(apiKey, userAttributeList, dsbSettings.DataBlockName, transactionId, objectForWS2, out flag3, out text2, out flag4);
+                                                IDataRow[] objectForWS = this.MapDataFromClientToBlue(mdbSchema, dataTable, out userAttributeList);
+                                                serviceClient.PushObjectDataV2(apiKey, userAttributeList, dsbSettings.DataBlockName, transactionId, objectForWS, out hasWarningMessage, out serviceMessage, out success);
                                             }
 
-                                            if (!result)
+                                            if (!hasWarning)
                                             {
-                                                result = flag3;
+                                                hasWarning = hasWarningMessage;
                                             }
 
-                                            result2 = flag4;
-                                            if (!flag4 || flag3)
+                                            result = success;
+                                            if (!success || hasWarningMessage)
                                             {
-                                                stringBuilder.AppendLine(text2);
+                                                logMessage.AppendLine(serviceMessage);
                                             }
                                         }
 
@@ -277,33 +276,33 @@ namespace BlueDataPushClient.Extractors
                                 }
                                 else
                                 {
-                                    DataTransaction currentDataTransaction3 = DataTransactionLogic.GetCurrentDataTransaction(datasourceId);
-                                    if ((currentDataTransaction3 == null) || currentDataTransaction3.GetProgressStatus != Common.Enums.TransactionProgressStatus.Canceled)
+                                    DataTransaction currentDataTransaction = DataTransactionLogic.GetCurrentDataTransaction(datasourceId);
+                                    if ((currentDataTransaction == null) || currentDataTransaction.GetProgressStatus != Common.Enums.TransactionProgressStatus.Canceled)
                                     {
                                         string[] userAttributeList;
-                                        string text3;
-                                        bool flag5;
-                                        bool flag6;
+                                        string serviceMessage;
+                                        bool hasWarningMessage;
+                                        bool success;
                                         if (doesNetTcpWork)
                                         {
-                                            MemoryStream dataTableStream3 = MapNetTCPDataFromClientToBlue(mdbSchema, dataTable, out userAttributeList);
-                                            serviceClient.PushStreamDataV2(apiKey, userAttributeList, dsbSettings.DataBlockName, transactionId, dataTableStream3, out flag5, out text3, out flag6);
+                                            MemoryStream dataTableStream = MapNetTCPDataFromClientToBlue(mdbSchema, dataTable, out userAttributeList);
+                                            serviceClient.PushStreamDataV2(apiKey, userAttributeList, dsbSettings.DataBlockName, transactionId, dataTableStream, out hasWarningMessage, out serviceMessage, out success);
                                         }
                                         else
                                         {
-                                            IDataRow[] objectForWS3 = this.MapDataFromClientToBlue(mdbSchema, dataTable, out userAttributeList);
-                                            serviceClient.PushObjectDataV2(apiKey, userAttributeList, dsbSettings.DataBlockName, transactionId, objectForWS3, out flag5, out text3, out flag6);
+                                            IDataRow[] objectForWS = this.MapDataFromClientToBlue(mdbSchema, dataTable, out userAttributeList);
+                                            serviceClient.PushObjectDataV2(apiKey, userAttributeList, dsbSettings.DataBlockName, transactionId, objectForWS, out hasWarningMessage, out serviceMessage, out success);
                                         }
 
-                                        if (!result)
+                                        if (!hasWarning)
                                         {
-                                            result = flag5;
+                                            hasWarning = hasWarningMessage;
                                         }
 
-                                        result2 = flag6;
-                                        if (!flag6 || flag5)
+                                        result = success;
+                                        if (!success || hasWarningMessage)
                                         {
-                                            stringBuilder.AppendLine(text3);
+                                            logMessage.AppendLine(serviceMessage);
                                         }
                                     }
                                 }
@@ -339,9 +338,9 @@ namespace BlueDataPushClient.Extractors
 
             return new PushDataResponse
             {
-                Result = result2,
-                HasWarningMessage = result,
-                LogMessage = stringBuilder.ToString()
+                Result = result,
+                HasWarningMessage = hasWarning,
+                LogMessage = logMessage.ToString()
             };
         }
 

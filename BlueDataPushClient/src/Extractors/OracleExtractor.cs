@@ -561,24 +561,24 @@ namespace BlueDataPushClient.Extractors
 
                                                     apiKey = originalApiKey;
 
-                                                    bool moreDataAvailable = false;
-                                                    bool moreProcessingAvailable = false;
+                                                    bool hasWarningMessage = false;
+                                                    bool success = false;
 
                                                     if (doesNetTcpWork)
                                                     {
                                                         var ms = MapNetTCPDataFromClientToBlue(mdbSchema, dt, out columns);
 
                                                         serviceClient.PushStreamDataV2(apiKey, columns, dsbSettings.DataBlockName,
-                                                            transactionId, ms, out moreDataAvailable, out serviceMessageResult,
-                                                            out moreProcessingAvailable);
+                                                            transactionId, ms, out hasWarningMessage, out serviceMessageResult,
+                                                            out success);
                                                     }
                                                     else
                                                     {
                                                         var dataToPush = MapDataFromClientToBlue(mdbSchema, dt, out columns);
 
                                                         serviceClient.PushObjectDataV2(apiKey, columns, dsbSettings.DataBlockName,
-                                                            transactionId, dataToPush, out moreDataAvailable, out serviceMessageResult,
-                                                            out moreProcessingAvailable);
+                                                            transactionId, dataToPush, out hasWarningMessage, out serviceMessageResult,
+                                                            out success);
                                                     }
 
                                                     dt.Rows.Clear();
@@ -587,14 +587,14 @@ namespace BlueDataPushClient.Extractors
 
                                                     if (!isMessageWarning)
                                                     {
-                                                        isMessageWarning = moreDataAvailable;
+                                                        isMessageWarning = hasWarningMessage;
                                                     }
 
-                                                    result = moreProcessingAvailable;
-                                                    if (!moreProcessingAvailable || moreDataAvailable)
+                                                    result = success;
+                                                    if (!success || hasWarningMessage)
                                                     {
                                                         logMessage.AppendLine(serviceMessageResult);
-                                                        if (!moreProcessingAvailable)
+                                                        if (!success)
                                                         {
                                                             break;
                                                         }
@@ -615,32 +615,32 @@ namespace BlueDataPushClient.Extractors
 
                                                 string[] columns;
                                                 string serviceMessageResult;
-                                                bool moreData;
-                                                bool moreProcessing;
+                                                bool hasWarningMessage;
+                                                bool success;
 
                                                 if (doesNetTcpWork)
                                                 {
                                                     var ms = MapNetTCPDataFromClientToBlue(mdbSchema, dt, out columns);
 
                                                     serviceClient.PushStreamDataV2(apiKey, columns, dsbSettings.DataBlockName,
-                                                        transactionId, ms, out moreData, out serviceMessageResult, out moreProcessing);
+                                                        transactionId, ms, out hasWarningMessage, out serviceMessageResult, out success);
                                                 }
                                                 else
                                                 {
                                                     var dataToPush = MapDataFromClientToBlue(mdbSchema, dt, out columns);
 
                                                     serviceClient.PushObjectDataV2(apiKey, columns, dsbSettings.DataBlockName,
-                                                        transactionId, dataToPush, out moreData, out serviceMessageResult, out moreProcessing);
+                                                        transactionId, dataToPush, out hasWarningMessage, out serviceMessageResult, out success);
                                                 }
 
                                                 if (!isMessageWarning)
                                                 {
-                                                    isMessageWarning = moreData;
+                                                    isMessageWarning = hasWarningMessage;
                                                 }
 
-                                                result = moreProcessing;
+                                                result = success;
 
-                                                if (!moreProcessing || moreData)
+                                                if (!success || hasWarningMessage)
                                                 {
                                                     logMessage.AppendLine(serviceMessageResult);
                                                 }
@@ -658,32 +658,32 @@ namespace BlueDataPushClient.Extractors
                                         {
                                             string[] columns;
                                             string serviceMessageResult;
-                                            bool moreData;
-                                            bool moreProcessing;
+                                            bool hasWarningMessage;
+                                            bool success;
 
                                             if (doesNetTcpWork)
                                             {
                                                 var ms = MapNetTCPDataFromClientToBlue(mdbSchema, dt, out columns);
 
                                                 serviceClient.PushStreamDataV2(apiKey, columns, dsbSettings.DataBlockName,
-                                                    transactionId, ms, out moreData, out serviceMessageResult, out moreProcessing);
+                                                    transactionId, ms, out hasWarningMessage, out serviceMessageResult, out success);
                                             }
                                             else
                                             {
                                                 var dataToPush = MapDataFromClientToBlue(mdbSchema, dt, out columns);
 
                                                 serviceClient.PushObjectDataV2(apiKey, columns, dsbSettings.DataBlockName,
-                                                    transactionId, dataToPush, out moreData, out serviceMessageResult, out moreProcessing);
+                                                    transactionId, dataToPush, out hasWarningMessage, out serviceMessageResult, out success);
                                             }
 
                                             if (!isMessageWarning)
                                             {
-                                                isMessageWarning = moreData;
+                                                isMessageWarning = hasWarningMessage;
                                             }
 
-                                            result = moreProcessing;
+                                            result = success;
 
-                                            if (!moreProcessing || moreData)
+                                            if (!success || hasWarningMessage)
                                             {
                                                 logMessage.AppendLine(serviceMessageResult);
                                             }
