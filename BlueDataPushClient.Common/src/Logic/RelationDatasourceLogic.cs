@@ -1,3 +1,4 @@
+using BlueDataPushClient.Common.Enums;
 using System;
 
 namespace BlueDataPushClient.Common.Logic
@@ -6,7 +7,7 @@ namespace BlueDataPushClient.Common.Logic
     {
         public override string GetImportExportStatusDescription(int progressValue)
         {
-            if (progressValue == 100 || progressValue == 101)
+            if (progressValue == (int)TransactionProgressStatus.Success || progressValue == (int)TransactionProgressStatus.SuccessWithWarnings)
             {
                 return $"Current progress: 100% completed";
             }

@@ -47,7 +47,7 @@ namespace BlueDataPushClient.Extractors
 
                     Regex CSVParser = new Regex(",(?=(?:[^\"]*\"[^\"]*\")*(?![^\"]*\"))");
 
-                    //get column names with regex to split into csv column names (not compatible with LumpenWorks because the data won't have the "")
+                    //get column names with regex to split into csv column names (not compatible with LumenWorks because the data won't have the "")
                     if (headerLine != null)
                     {
                         var columns = CSVParser.Split(headerLine);

@@ -478,12 +478,12 @@ namespace BlueDataPushClient.Extractors
                     {
                         if (reader.HasRows)
                         {
-                            var dt1 = new DataTable();
+                            var dataTable = new DataTable();
                             var indexesToRetrieve = new Dictionary<string, int>();
-                            RetrieveFieldIntoDataTable(reader, dt1, indexesToRetrieve);
+                            RetrieveFieldIntoDataTable(reader, dataTable, indexesToRetrieve);
                             while (reader.Read())
                             {
-                                var dr = dt1.NewRow();
+                                var dr = dataTable.NewRow();
                                 foreach (var item in indexesToRetrieve)
                                 {
                                     dr[item.Key] = reader[item.Value];

@@ -409,11 +409,8 @@ namespace BlueDataPushClient.ViewModel
         /// <returns></returns>
         private bool IsValidPasswordChange(BluePushDataAppConfig bpdac, string oldPassword, string newPassword, string confirmPassword)
         {
-            string EncryptedOldPassord = oldPassword;
-            string EncryptedNewPassord = newPassword;
-            string EncryptedConfirmPassord = confirmPassword;
             bool IsValid = true;
-            if (string.IsNullOrEmpty(EncryptedOldPassord))
+            if (string.IsNullOrEmpty(oldPassword))
             {
                 IsValid = false;
                 //Show Error Mess
@@ -432,7 +429,7 @@ namespace BlueDataPushClient.ViewModel
                         btnValidationOldPasswordVisibility = Visibility.Visible;
                         btnValidationOldPasswordToolTip = "Password corrupted. Please close the application and clean the password field in config file";
                     }
-                    else if (EncryptedOldPassord != DecryptedPassword)
+                    else if (oldPassword != DecryptedPassword)
                     {
                         IsValid = false;
                         //Show Error Mess
@@ -443,17 +440,17 @@ namespace BlueDataPushClient.ViewModel
             }
             //New Password must not be empty
             //Confirm Pasword must not be empty and equal to New Password
-            if (string.IsNullOrEmpty(EncryptedNewPassord) || string.IsNullOrEmpty(EncryptedConfirmPassord))
+            if (string.IsNullOrEmpty(newPassword) || string.IsNullOrEmpty(confirmPassword))
             {
                 //One of them is empty
-                if (string.IsNullOrEmpty(EncryptedNewPassord))
+                if (string.IsNullOrEmpty(newPassword))
                 {//Not valid
                     IsValid = false;
                     //Show Error on New Password
                     btnValidationNewPasswordVisibility = Visibility.Visible;
                     btnValidationNewPasswordToolTip = "Enter new password.";
                 }
-                if (string.IsNullOrEmpty(EncryptedConfirmPassord))
+                if (string.IsNullOrEmpty(confirmPassword))
                 {//Not valid
                     IsValid = false;
                     //Show Error on Confirm Password
@@ -461,7 +458,7 @@ namespace BlueDataPushClient.ViewModel
                     btnValidationConfirmNewPasswordToolTip = "Confirm new password.";
                 }
             }
-            else if (EncryptedNewPassord != EncryptedConfirmPassord)
+            else if (newPassword != confirmPassword)
             {
                 IsValid = false;
                 //Hide Error on New Password

@@ -697,7 +697,7 @@ namespace BlueDataPushClient.ViewModel
                         }
                     }));
                 }
-                else if (progressStatus == -2 || progressStatus == -3)
+                else if (progressStatus == (int)TransactionProgressStatus.Canceled || progressStatus == -3)
                 {
                     Application.Current.Dispatcher.Invoke(new Action(() =>
                     {
