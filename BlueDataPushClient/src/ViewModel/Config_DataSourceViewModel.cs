@@ -144,7 +144,7 @@ namespace BlueDataPushClient.ViewModel
         /// <param name="obj">The object.</param>
         private void UpdateConfiguration(object obj)
         {
-            bool bRes1 = false; 
+            bool bUpdated = false; 
 
             // the settings and data sources as stored now, which other pages may have changed since this page read them,
             // with what this page changes: the access key when it was edited here, and which data sources are selected
@@ -164,14 +164,14 @@ namespace BlueDataPushClient.ViewModel
                 }
                 this.DataSourceCollection = _mds.BlueDataSource;
                 BlueDataPushConfigurationManager.Serialize(_mds);
-                bRes1 = true;
+                bUpdated = true;
             }
             
 
             string rMessage = string.Empty;
             string rTitle = "Success!";
 
-            if (bRes1)
+            if (bUpdated)
             {
                 rMessage = "Datasources are updated successfully.";
                 ApplicationManager.AddGrowlNotification(rTitle, rMessage, GrowlNotificationType.SUCCESS);
