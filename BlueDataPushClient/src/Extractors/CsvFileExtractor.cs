@@ -145,7 +145,7 @@ namespace BlueDataPushClient.Extractors
                     {
                         using (var csv = new CsvReader(reader, true))
                         {
-                            RetrieveFieldIntoDataTable(csv, columnNames, dt, indexesToRetrieve);
+                            RetrieveFieldIntoDataTable(csv, columnNames.ContainsKey, dt, indexesToRetrieve);
 
                             csv.MissingFieldAction = MissingFieldAction.ReplaceByEmpty; //This replaces null field interpretations by string.empty
                             while (csv.ReadNextRecord())
@@ -268,7 +268,7 @@ namespace BlueDataPushClient.Extractors
                 {
                     using (var csv = new CsvReader(reader, true))
                     {
-                        RetrieveFieldIntoDataTable(csv, columnNames, dt, indexesToRetrieve);
+                        RetrieveFieldIntoDataTable(csv, columnNames.ContainsKey, dt, indexesToRetrieve);
 
                         csv.MissingFieldAction = MissingFieldAction.ReplaceByEmpty; //This replaces null field interpretations by string.empty
 
@@ -325,24 +325,7 @@ namespace BlueDataPushClient.Extractors
                                 csv.MissingFieldAction = MissingFieldAction.ReplaceByEmpty; //This replaces null field interpretations by string.empty
                                 var dataTable = new DataTable();
                                 var indexesToRetrieve = new Dictionary<string, int>();
-                                int x = 0;
-                                var fieldHeaders = csv.GetFieldHeaders();
-
-                                for (int y = 0; y < csv.FieldCount; y++)
-                                {
-                                    var workcolstr = fieldHeaders[y].Replace(" ", "_").Replace("\"", "");
-                                    workcolstr = workcolstr.Replace("@", "_").Replace("'", "_").Replace("-", "_");
-
-
-                                    if (AppFields.Contains(workcolstr.ToLower()))
-                                        workcolstr = workcolstr + "_1";
-                                    if (!string.IsNullOrEmpty(workcolstr) && !dataTable.Columns.Contains(workcolstr))
-                                    {
-                                        indexesToRetrieve.Add(workcolstr, x);
-                                        dataTable.Columns.Add(workcolstr);
-                                    }
-                                    x++;
-                                }
+                                RetrieveFieldIntoDataTable(csv, columnName => !string.IsNullOrEmpty(columnName), dataTable, indexesToRetrieve);
 
                                 var processedCount = 0;
                                 string originalApiKey = apiKey.Clone().ToString();
@@ -489,10 +472,10 @@ namespace BlueDataPushClient.Extractors
 
         #region Private Methods
         /// <summary>
-        /// Adds to dt the file's columns that columnNames holds, with their positions in the file; columns without a name
-        /// or with a repeated one, which retrieveColumnNames leaves out, keep their place
+        /// Adds to dt the file's columns whose cleaned names isRetrieved accepts, with their positions in the file; columns
+        /// left out, or repeating a name already added, keep their place
         /// </summary>
-        private void RetrieveFieldIntoDataTable(CsvReader csv, Dictionary<string, string> columnNames, DataTable dt, Dictionary<string, int> indexesToRetrieve)
+        private void RetrieveFieldIntoDataTable(CsvReader csv, Func<string, bool> isRetrieved, DataTable dt, Dictionary<string, int> indexesToRetrieve)
         {
             int x = 0;
             foreach (string fieldHeader in csv.GetFieldHeaders())
@@ -502,7 +485,7 @@ namespace BlueDataPushClient.Extractors
 
                 if (AppFields.Contains(workcolstr.ToLower()))
                     workcolstr = workcolstr + "_1";
-                if (columnNames.ContainsKey(workcolstr) && !dt.Columns.Contains(workcolstr))
+                if (isRetrieved(workcolstr) && !dt.Columns.Contains(workcolstr))
                 {
                     indexesToRetrieve.Add(workcolstr, x);
                     dt.Columns.Add(workcolstr);

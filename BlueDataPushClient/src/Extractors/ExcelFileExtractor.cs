@@ -292,27 +292,7 @@ namespace BlueDataPushClient.Extractors
                             {
                                 var dataTableRows = new DataTable();
                                 var indexesToRetrieve = new Dictionary<string, int>();
-                                #region RetrieveFields
-                                var indexNumber = 0;
-                                var columnNames = new string[reader.FieldCount];
-                                for (var i = 0; i < reader.FieldCount; i++)
-                                {
-                                    columnNames[i] = reader.GetName(i);
-                                }
-                                for (var i = 0; i < reader.FieldCount; i++)
-                                {
-                                    var stringColumnName = columnNames[i].Replace(" ", "_").Replace("\"", "");
-                                    stringColumnName = stringColumnName.Replace("@", "_").Replace("'", "_").Replace("-", "_");
-                                    if (AppFields.Contains(stringColumnName.ToLower()))
-                                        stringColumnName = stringColumnName + "_1";
-                                    if (!dataTableRows.Columns.Contains(stringColumnName))
-                                    {
-                                        indexesToRetrieve.Add(stringColumnName, indexNumber);
-                                        dataTableRows.Columns.Add(stringColumnName);
-                                    }
-                                    indexNumber++;
-                                }
-                                #endregion
+                                RetrieveFieldIntoDataTable(reader, dataTableRows, indexesToRetrieve);
                                 int processedCount = 0;
                                 DataTransactionLogic.AddOrUpdateDataTransaction(transactionId, datasourceId, progressStart, String.Empty);
                                 if ((reader != null) && (reader.HasRows))
@@ -428,8 +408,6 @@ namespace BlueDataPushClient.Extractors
                                 }
                             }
                         }
-                        if (File.Exists(filePath))
-                            File.Delete(filePath);
                     }
                     else
                     {

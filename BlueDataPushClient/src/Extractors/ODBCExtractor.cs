@@ -48,7 +48,7 @@ namespace BlueDataPushClient.Extractors
 
                 if (!columnNames.ContainsKey(columnName))
                 {
-                    columnNames.Add(columnName, "\"" + name.TrimStart('"').TrimEnd('"') + "\"");
+                    columnNames.Add(columnName, QuoteColumnName(name));
                 }
             }
 
@@ -56,11 +56,19 @@ namespace BlueDataPushClient.Extractors
         }
 
         /// <summary>
+        /// The column's name in double quotes, as retrieveColumnNames gives it
+        /// </summary>
+        private static string QuoteColumnName(string name)
+        {
+            return "\"" + name.TrimStart('"').TrimEnd('"') + "\"";
+        }
+
+        /// <summary>
         /// The position of the column that retrieveColumnNames named after this original name (the first of that name)
         /// </summary>
         private static int GetColumnIndex(OdbcDataReader reader, string originalName)
         {
-            return Enumerable.Range(0, reader.FieldCount).First(i => "\"" + reader.GetName(i).TrimStart('"').TrimEnd('"') + "\"" == originalName);
+            return Enumerable.Range(0, reader.FieldCount).First(i => QuoteColumnName(reader.GetName(i)) == originalName);
         }
 
         public override Dictionary<string, string> retrieveColumnNames(DataSourceBlock dsb)

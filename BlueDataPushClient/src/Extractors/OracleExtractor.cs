@@ -482,36 +482,7 @@ namespace BlueDataPushClient.Extractors
                                 {
                                     DataTable dt = new DataTable();
                                     Dictionary<string, int> indexesToRetrieve = new Dictionary<string, int>();
-                                    int index = 0;
-
-                                    var columnNames = new string[myReader.FieldCount];
-                                    for (int i = 0; i < myReader.FieldCount; i++)
-                                    {
-                                        columnNames[i] = myReader.GetName(i);
-                                    }
-
-                                    // Read field names to retrieve their indexes
-                                    for (int i = 0; i < myReader.FieldCount; i++)
-                                    {
-                                        var columnName = columnNames[i].Replace(" ", "_").Replace("\"", "");
-
-                                        //replace forbidden characters
-                                        columnName = columnName.Replace("@", "_").Replace("'", "_").Replace("-", "_");
-
-                                        // keep the old columnName and store the new columnName
-                                        if (AppFields.Contains(columnName.ToLower()))
-                                        {
-                                            columnName += "_1";
-                                        }
-
-                                        if (!dt.Columns.Contains(columnName))
-                                        {
-                                            indexesToRetrieve.Add(columnName, index);
-                                            dt.Columns.Add(columnName);
-                                        }
-
-                                        index++;
-                                    }
+                                    RetrieveFieldIntoDataTable(myReader, dt, indexesToRetrieve);
 
                                     int nCurrentIterated = 0;
 
