@@ -248,7 +248,7 @@ namespace BlueDataPushClient.Extractors
         public override PushDataResponse SendDataToBlueWebService(DataBlockSettings dsbSettings, MultiDataBlockSchema mdbSchema, BlueWebServiceClient serviceClient, int maxSmallDataNb, string datasourceId, string apiKey, long transactionId, bool abortIfEmpty, bool doesNetTcpWork, bool importRegistered, bool isLastDataBlock, int progressStart, int progressEnd)
         {
             var logMessage = new StringBuilder();
-            var warningMessage = false;
+            var hasWarning = false;
             var result = true;
             try
             {
@@ -329,9 +329,9 @@ namespace BlueDataPushClient.Extractors
                                             }
                                             dataTableRows.Rows.Clear();
                                             processedCount += maxSmallDataNb;
-                                            if (!warningMessage)
+                                            if (!hasWarning)
                                             {
-                                                warningMessage = hasWarningMessage;
+                                                hasWarning = hasWarningMessage;
                                             }
                                             if (!success || hasWarningMessage)
                                             {
@@ -364,9 +364,9 @@ namespace BlueDataPushClient.Extractors
                                                 var dataToSend = MapDataFromClientToBlue(mdbSchema, dataTableRows, out columns);
                                                 serviceClient.PushObjectDataV2(apiKey, columns, dsbSettings.DataBlockName, transactionId, dataToSend, out hasWarningMessage, out serviceMessage, out success);
                                             }
-                                            if (!warningMessage)
+                                            if (!hasWarning)
                                             {
-                                                warningMessage = hasWarningMessage;
+                                                hasWarning = hasWarningMessage;
                                             }
                                             result = success;
                                             if (!success || hasWarningMessage)
@@ -395,9 +395,9 @@ namespace BlueDataPushClient.Extractors
                                             var dataToSend = MapDataFromClientToBlue(mdbSchema, dataTableRows, out columns);
                                             serviceClient.PushObjectDataV2(apiKey, columns, dsbSettings.DataBlockName, transactionId, dataToSend, out hasWarningMessage, out serviceMessage, out success);
                                         }
-                                        if (!warningMessage)
+                                        if (!hasWarning)
                                         {
-                                            warningMessage = hasWarningMessage;
+                                            hasWarning = hasWarningMessage;
                                         }
                                         result = success;
                                         if (!success || hasWarningMessage)
@@ -432,7 +432,7 @@ namespace BlueDataPushClient.Extractors
                 // the copy of the workbook read for this push
                 RemoveTempFile();
             }
-            return new PushDataResponse() { Result = result, HasWarningMessage = warningMessage, LogMessage = logMessage.ToString() };
+            return new PushDataResponse() { Result = result, HasWarningMessage = hasWarning, LogMessage = logMessage.ToString() };
         }
 
         public override IEnumerable<DataRow> RetrieveData(DataSource dataSource)
